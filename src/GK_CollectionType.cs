@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// FRIENDS is 0 here but 1 in GPCollectionType, so don't cast between them.
+/// </summary>
+public enum GK_CollectionType {
+	GLOBAL = 1,
+	FRIENDS = 0
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Unknown is 0, so a state that was never set reads as Unknown.
+/// </summary>
+public enum  GK_PlayerConnectionState {
+	Unknown = 0,
+	Connected = 1,
+	Disconnected = 2
+}

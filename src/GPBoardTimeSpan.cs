@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// It uses the same numbers as GK_TimeSpan: TODAY 0, WEEK 1 and ALL_TIME 2.
+/// </summary>
+public enum GPBoardTimeSpan {
+	ALL_TIME = 2,
+	WEEK = 1,
+	TODAY = 0
+
+}

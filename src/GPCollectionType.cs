@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// GLOBAL is 0 here but 1 in GK_CollectionType, so don't cast between them.
+/// </summary>
+public enum GPCollectionType {
+	GLOBAL = 0,
+	FRIENDS = 1
+
+}

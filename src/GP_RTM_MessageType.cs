@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The numbers are implicit, Reliable 0 and Unreliable 1, the same as GP_RTM_PackageType.
+/// </summary>
+public enum GP_RTM_MessageType {
+	Reliable,
+	Unreliable
+}

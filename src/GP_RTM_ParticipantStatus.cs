@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// STATUS_NOT_INVITED_YET is 0, so an unset participant reads as not yet invited.
+/// </summary>
+public enum  GP_RTM_ParticipantStatus {
+	STATUS_NOT_INVITED_YET = 0,
+	STATUS_INVITED = 1,
+	STATUS_JOINED = 2,
+	STATUS_DECLINED = 3,
+	STATUS_LEFT = 4,
+	STATUS_FINISHED = 5,
+	STATUS_UNRESPONSIVE = 6
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// MATCH_TURN_STATUS_INVITED is 0 and the default, with MY_TURN at 1 and THEIR_TURN at 2.
+/// </summary>
+public enum  GP_TBM_MatchTurnStatus {
+	MATCH_TURN_STATUS_INVITED = 0,
+	MATCH_TURN_STATUS_MY_TURN = 1,
+	MATCH_TURN_STATUS_THEIR_TURN = 2,
+	MATCH_TURN_STATUS_COMPLETE = 3
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Numbering starts at 1, so the zero default matches no picker mode.
+/// </summary>
+public enum  IOSDateTimePickerMode {
+	Time = 1,
+	Date = 2,
+	DateAndTime = 3,
+	CountdownTimer = 4
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using DG.Tweening;
+
+//ボタン
+public class StartUP : MonoBehaviour
+{
+	[SerializeField]UISprite mySP;		//GameStartButton
+
+	void OnEnable()
+	{
+		SingletonMonoBehaviourFast<GameManager>.Instance.BottiYouSE();
+
+		mySP.alpha = 0.5f;
+		DOTween.To(() => 0.5f, (alpha) =>
+		{
+			mySP.alpha = alpha;
+		}, 1, 0.5f);
+	}
+
+	public void OnStart()
+	{
+		UIButton.current.isEnabled = false;
+
+		DOTween.To(() => 1F, (alpha) => 
+		{
+			mySP.alpha = alpha;
+		}, 0, 0.5f).OnComplete(()=>{
+			gameObject.SetActive(false);
+
+			if (SingletonMonoBehaviourFast<GameManager>.Instance.TutorialFlag)
+			{
+				SingletonMonoBehaviourFast<GameManager>.Instance.EndOP();
+			}
+			else
+			{
+				SingletonMonoBehaviourFast<GameManager>.Instance.GameStart();
+			}
+		});
+	}
+}

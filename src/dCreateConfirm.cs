@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class dCreateConfirm : MonoBehaviour {
+    [SerializeField]
+    private UILabel selectWordLabel;
+
+    // Use this for initialization
+    void OnEnable () {
+        string word1 = SingletonMonoBehaviourFast<GameManager>.Instance.sWords[0];
+        string word2 = SingletonMonoBehaviourFast<GameManager>.Instance.sWords[1];
+        string word3 = SingletonMonoBehaviourFast<GameManager>.Instance.sWords[2];
+
+        selectWordLabel.text = string.Format("{0} ＋ {1} ＋ {2}", word1, word2, word3);
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class dCreateItem : MonoBehaviour {
+    [SerializeField]
+    private UISprite itemSP;
+    [SerializeField]
+    private UILabel itemLB;
+
+    // Use this for initialization
+    void OnEnable () {
+        itemSP.spriteName = "item_" + SingletonMonoBehaviourFast<GameManager>.Instance.selectItem;
+        itemLB.text = string.Format("所持数 {0}个", SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[SingletonMonoBehaviourFast<GameManager>.Instance.selectItem]);
+     }
+}

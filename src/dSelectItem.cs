@@ -1,0 +1,81 @@
+using UnityEngine;
+
+public class dSelectItem : MonoBehaviour {
+	[SerializeField]
+	private UIButton[] itemBtns;
+	[SerializeField]
+	private UILabel[] itemLabels;
+	[SerializeField]
+	private UILabel failedLabel;
+
+	[SerializeField]
+	private GameObject select;
+	[SerializeField]
+	private GameObject failed;
+
+    void OnEnable()
+    {
+		OnUpdateItemCount();
+    }
+
+    void OnUpdateItemCount()
+    {
+        for (int i = 0; i <= 5; i++)
+        {
+            if (SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[i] == 0)
+            {
+                itemBtns[i].isEnabled = false;
+                itemLabels[i].text = "所持数 0个";
+            }
+            else
+            {
+                itemBtns[i].isEnabled = true;
+                itemLabels[i].text = string.Format("所持数 {0}个", SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[i]);
+            }
+        }
+    }
+
+    public void selectItem(string num)
+    {
+        int item = int.Parse(num);
+        if (item == 5)
+        {
+            if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaStage() == 2)
+            {
+				select.SetActive(false);
+				failed.SetActive(true);
+				failedLabel.text = "已经是最终形态了\n不能使用！        ";
+				SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
+                return;
+            }
+            else {
+                if (SingletonMonoBehaviourFast<GameManager>.Instance.tempID == 10 && SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaStage() == 1)
+                {
+					select.SetActive(false);
+					failed.SetActive(true);
+                    failedLabel.text = "已经是最终形态了\n不能使用！        ";
+					SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
+                    return;
+                }
+
+                if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaLPPercent() < 1.0f)
+                {
+					select.SetActive(false);
+					failed.SetActive(true);
+                    failedLabel.text = "好感度没有达到100%\n不能使用！       ";
+					SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
+                    return;
+                }
+            }
+        }
+
+        SingletonMonoBehaviourFast<GameManager>.Instance.selectItem = item;
+        SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowGiftItem();
+    }
+    public void OnBack()
+    {
+        select.SetActive(true);
+        failed.SetActive(false);
+		SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(true);
+    }
+}
