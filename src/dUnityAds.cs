@@ -22,7 +22,7 @@ public class dUnityAds : MonoBehaviour {
 		label.text = count.ToString();
 
 
-		if( SingletonMonoBehaviourFast<GameManager>.Instance.myScreen == ScreenMode.PLAY )
+		if( SingletonMonoBehaviourFast<GameManager>.Instance.myScreen == GameManager.MyScreen.home )
 		{
 			titleLabel.text = "观看动画\n可免费得到30BP！   ";
 		}
