@@ -417,15 +417,16 @@ public static class GameScene
 		var go = Go("Loading", parent);
 		var lm = go.AddComponent<LoadingManager>();
 		var t = go.transform;
-		var createFx = Go("Create", t, false);
+		var effect = Go("LoadingEffect", t, false);
+		var createFx = Go("Create", effect, false);
 		createFx.AddComponent<CreateEffect>();
 		Anime(createFx, true, ("create", 2.5f, new[] { (0.2f, "ShowCreateEffect"), (0.5f, "HideWhite"), (2f, "EndOK") }));
-		var evoFx = Go("Evo", t, false);
+		var evoFx = Go("Evo", effect, false);
 		evoFx.AddComponent<CreateEffect>();
-		Anime(evoFx, true, ("evo", 2.5f, new[] { (0.2f, "ShowEvoEffect1"), (0.5f, "HideWhite"), (1f, "ShowEvoEffect2"), (2f, "EndOK") }));
+		Anime(evoFx, true, ("evo", 1.5f, new[] { (0.3f, "ShowEvoEffect1"), (1f, "ShowEvoEffect2") }));
 		var end = Button("EndButton", t, lm, "HideCreateEffect", null, false);
 		Set(lm, "frame", Sprite("Frame", t, "frame", false).gameObject, "loadingLabel", Go("LoadingLabel", t), "createLabel", Go("CreateLabel", t, false),
-			"loadingEffect", Go("LoadingEffect", t, false), "create", createFx, "evo", evoFx, "white", Sprite("White", t, "white", false),
+			"loadingEffect", effect, "create", createFx, "evo", evoFx, "white", Sprite("White", t, "white", false),
 			"resultSP", Sprite("Result", t), "endButton", end.gameObject, "eve", Go("LoadEve", t, false).transform);
 		return lm;
 	}

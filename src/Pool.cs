@@ -38,6 +38,8 @@ public class Pool : MonoBehaviour
 			GameObject child = transform.GetChild(i).gameObject;
 			if (!child.activeSelf) return child;
 		}
-		return Instantiate(prefab, transform);
+		GameObject obj = Instantiate(prefab, transform);
+		obj.name = prefab.name;
+		return obj;
 	}
 }

@@ -84,6 +84,8 @@ public class EventDelegate
 	public string methodName;
 	public string argument;
 
+	EventDelegate() { }
+
 	public EventDelegate(MonoBehaviour target, string methodName, string argument = null)
 	{
 		this.target = target;
