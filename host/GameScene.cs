@@ -100,6 +100,9 @@ public static class GameScene
 			"voice", Button("VoiceButton", t, setting, "ChangeVoice").GetComponent<UISprite>(),
 			"push", Button("PushButton", t, setting, "ChangePush").GetComponent<UISprite>());
 		Button("Logo", t, setting, "OnLogo");
+		Button("NameButton", t, dm, "ShowNameForm");
+		Button("CreditButton", t, dm, "ShowCredit");
+		Button("HowToButton", t, dm, "ShowHowTo");
 		Button("SettingBack", t, gm, "HideSetting");
 
 		var charaParent = Go("Characters", c).transform;

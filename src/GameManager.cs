@@ -272,6 +272,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		cFreeLabel.text = currency_free.ToString("#,0");
 		audioBGM.mute = !bgmFlag;
 		audioSE.mute = !seFlag;
+		audioVOICE.mute = !voiceFlag;
 		adfuri.addCustomCenter("YOUR_ADFURIKUN_APP_ID", false);
 		
 		
@@ -1883,6 +1884,11 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 	
 	public void OnVoice(int num)
 	{
+		if (tempStage > 0 && tempID != 10)
+		{
+			audioVOICE.clip = (tempStage == 1 ? voices2 : voices3)[tempID].voice[num];
+			audioVOICE.Play();
+		}
 	}
 	
 	public void ShowUnityAds()

@@ -31,6 +31,12 @@ public class SettingManager : ScreenManager {
 						se.color = offColor;				
 				}
 				
+				if (GameManager.Instance.voiceFlag) {
+						voice.color = Color.white;				
+				} else {
+						voice.color = offColor;				
+				}
+				
 				if (GameManager.Instance.pushFlag) {
 						push.color = Color.white;				
 				} else {
