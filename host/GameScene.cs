@@ -218,6 +218,7 @@ public static class GameScene
 		var ui = Go("StoryUI", story.gameObject);
 		var select = Go("Select", ui);
 		var grid = Go("Grid", select);
+		grid.AddComponent<ChildNameChange>();
 		var buttons = Go("Btns", select).transform;
 		var pages = Many(11, k =>
 		{
@@ -302,7 +303,7 @@ public static class GameScene
 			"profileLabel", Label("ProfileLabel", Go("Profile", normal, false).transform), "rankFrame", Go("RankFrame", normal, false),
 			"complete", Go("Complete", love, false), "closeBtn", Button("CloseButton", t, detail, "OnEndGiftItem", null, false).gameObject,
 			"changeBtn", Button("ChangeButton", buttons, detail, "OnChange"), "itemBtn", Button("ItemButton", buttons, detail, "OnItem"),
-			"rankMark", rankMark, "LVGauge", Sprite("LVGauge", love, "gauge"), "eLVGauge", Sprite("ELVGauge", eveFrame, "gauge"),
+			"rankMark", rankMark, "LVGauge", Set(Sprite("LVGauge", love, "gauge"), "fillAmount", 0), "eLVGauge", Sprite("ELVGauge", eveFrame, "gauge"),
 			"mark", Sprite("Mark", t, "mark"), "charaBalloon", balloon, "Lines", Many(3, i => Go("Line" + i, love, false)),
 			"normalUI", normal, "scaleUI", scale, "animeBtns", animeBtns, "DetailButtons", buttons.gameObject, "LoveUP", love.gameObject,
 			"Profile", normal.transform.FindChild("Profile").gameObject, "EveFrame", eveFrame.gameObject,

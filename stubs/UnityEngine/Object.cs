@@ -32,8 +32,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Player.Clone(original, null); }
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Player.Clone(original, parent); }
-
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 	}
 
 	public sealed class GameObject : Object
