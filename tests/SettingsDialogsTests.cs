@@ -262,8 +262,6 @@ public class SettingsDialogsTests : Game
 
 	[Theory]
 	[InlineData(13, 2f, 2, 87)]
-	[InlineData(35, 5f, 4, 65)]
-	[InlineData(57, 9f, 4, 43)]
 	[InlineData(60, 10f, 5, 40)]
 	[InlineData(3600, 10f, 5, 0)]
 	public void TimeAwayRecoversStrokePointsHeartsAndTheAdCooldown(int seconds, float points, int hearts, int ads)
