@@ -70,8 +70,9 @@ public static class GameScene
 			"myLabel", Label("Text", sp.transform, "今天也要加油哦！"), "nextBtn", Go("SPNext", sp, false), "textFrame", Go("TextFrame", sp, false));
 		Wire(sp, sp.GetComponent<HomeSPCharacter>(), "OnTap");
 		var player = Go("Player", content);
-		Add<PlayerCharacter>(player, "myTrans", player.transform, "myChildTrans", Go("Body", player).transform,
-			"mySPR", Add<SpriteRenderer>(player.transform.GetChild(0).gameObject, "sprite", Art("player")));
+		var playerBody = Go("Body", player);
+		Add<PlayerCharacter>(player, "myTrans", player.transform, "myChildTrans", playerBody.transform,
+			"mySPR", Add<SpriteRenderer>(playerBody, "sprite", Art("player")));
 		Set(home, "myUI", homeUI, "myContent", content, "roomNum", 1, "roomMAX", 2, "roomMIN", 0, "posi1", 1,
 			"moveTrans", rooms.transform, "moveObjs", roomObjs, "moveTime", 0.5f, "positionX", new[] { 1280f, 0f, -1280f },
 			"charaStageSP1", Many(10, i => Art("chara" + i + "_1")), "charaStageSP2", Many(10, i => Art("chara" + i + "_2")),
@@ -83,10 +84,9 @@ public static class GameScene
 		var select = Screen<SelectManager>("Select", c);
 		var selectBtns = Many(11, i =>
 		{
-			var b = Button("SelectChara" + i, select.transform, null, "OnTap");
-			var scb = Add<SelectCharaButton>(b.gameObject, "id", i, "myBtn", b, "mySP", b.GetComponent<UISprite>());
-			b.onClick[0].target = scb;
-			return scb;
+			var go = Go("SelectChara" + i, select.transform);
+			var scb = go.AddComponent<SelectCharaButton>();
+			return Set(scb, "id", i, "mySP", go.AddComponent<UISprite>(), "myBtn", Wire(go, scb, "OnTap"));
 		});
 		Set(select, "selectBtns", selectBtns);
 		Button("SBackButton", select.transform, gm, "ShowHome");
@@ -204,9 +204,9 @@ public static class GameScene
 	{
 		return new TapTalk
 		{
-			talkStage1 = Texts(3, "（男友" + id + "）{{0}}……第{0}句。").Select(s => s.Replace("{{0}}", "{0}")).ToArray(),
-			talkStage2 = Texts(3, "（男友" + id + "·二）第{0}句，{{0}}。").Select(s => s.Replace("{{0}}", "{0}")).ToArray(),
-			talkStage3 = Texts(3, "（男友" + id + "·三）第{0}句，{{0}}。").Select(s => s.Replace("{{0}}", "{0}")).ToArray(),
+			talkStage1 = Many(3, n => "（男友" + id + "）{0}……第" + n + "句。"),
+			talkStage2 = Many(3, n => "（男友" + id + "·二）第" + n + "句，{0}。"),
+			talkStage3 = Many(3, n => "（男友" + id + "·三）第" + n + "句，{0}。"),
 			face2 = new[] { 1, 2, 3 }, body2 = new[] { 0, 1, 2 }, voice2 = new[] { 0, 1, 2 },
 			face3 = new[] { 2, 3, 4 }, body3 = new[] { 1, 2, 0 }, voice3 = new[] { 2, 3, 4 },
 		};
@@ -309,7 +309,7 @@ public static class GameScene
 			"Profile", normal.transform.FindChild("Profile").gameObject, "EveFrame", eveFrame.gameObject,
 			"foods", Many(11, i => new Food
 			{
-				text = Texts(9, "（男友" + i + "）谢谢你的礼物{{0}}！(" + "{0})").Select(s => s.Replace("{{0}}", "{0}")).ToArray(),
+				text = Many(9, n => "（男友" + i + "）谢谢你的礼物{0}！(" + n + ")"),
 				face = Many(9, n => n % 6), body = Many(9, n => n % 4), voice = Many(9, n => n % 5),
 			}),
 			"talks", Many(11, i => Talk(i)), "finger", Go("Finger", t, false).transform, "upTime", 1,
