@@ -202,13 +202,11 @@ namespace UnityEngine
 				if (co.done || co.endOfFrame) continue;
 				if (co.frame < frameCount && Time.time >= co.until) Step(co);
 			}
-			foreach (var cam in AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<Camera>() != null).ToArray())
+			var image = new RenderTexture();
+			foreach (var b in behaviours.ToArray())
 			{
-				var src = new RenderTexture();
-				foreach (var b in cam.components.OfType<MonoBehaviour>().Where(b => b.live).ToArray())
-				{
-					Send(b, "OnRenderImage", src, null);
-				}
+				var cam = b.destroyed ? null : b.gameObject.GetComponent<Camera>();
+				if (b.live && cam != null && cam.enabled) Send(b, "OnRenderImage", image, null);
 			}
 			foreach (var co in coroutines.ToArray())
 			{
