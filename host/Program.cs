@@ -18,6 +18,7 @@ public static class Host
 			Console.WriteLine(Run(line));
 		}
 		Quit();
+		Console.WriteLine("quit");
 	}
 
 	// A new launch of the app with the save folder as it is.
@@ -44,7 +45,10 @@ public static class Host
 				result = "drag " + arg + (Drag(arg, float.Parse(parts[2])) ? ": done" : ": refused");
 				break;
 			case "type":
-				Find(arg).GetComponent<UIInput>().value = parts.Length > 2 ? parts[2] : "";
+				var target = Find(arg);
+				var input = target == null ? null : target.GetComponent<UIInput>();
+				if (input == null) return "no input " + arg;
+				input.value = parts.Length > 2 ? parts[2] : "";
 				result = "typed into " + arg;
 				break;
 			case "wait":
