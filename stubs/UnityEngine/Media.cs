@@ -21,17 +21,12 @@ namespace UnityEngine
 	{
 		// What was heard: a muted source plays silently and records nothing.
 		internal readonly List<string> played = new List<string>();
-		internal bool playing;
 		public bool mute;
 		public AudioClip clip;
 
-		public void Play()
-		{
-			playing = true;
-			Heard(clip);
-		}
+		public void Play() { Heard(clip); }
 
-		public void Pause() { playing = false; }
+		public void Pause() { }
 
 		public void PlayOneShot(AudioClip clip, float volume = 1) { Heard(clip); }
 
