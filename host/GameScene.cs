@@ -52,7 +52,7 @@ public static class GameScene
 		arrowL.transform.localPosition = new Vector3(-600, 0, 0);
 		var arrowR = Button("RightButton", homeUI.transform, home, "MoveRoomR");
 		arrowR.transform.localPosition = new Vector3(600, 0, 0);
-		var content = Go("HomeContent", home.gameObject);
+		var content = home.myContent;
 		var rooms = Go("Rooms", content);
 		var heartPrefab = HeartPrefab(prefabs);
 		var roomObjs = Many(3, i => Go("Room" + i, rooms, i == 1));
@@ -66,14 +66,15 @@ public static class GameScene
 			"myCollider", movieBP.AddComponent<SphereCollider>(), "tweenScale", new Vector3(1.2f, 1.2f, 1));
 		Wire(movieBP, movieBP.GetComponent<movieHart>(), "OnTap");
 		var sp = Go("SPCharacter", content);
+		var textFrame = Go("TextFrame", sp, false);
 		Add<HomeSPCharacter>(sp, "myAnime", Anime(sp, false, ("showSPCharacter", 1f, new (float, string)[0]), ("hideSPCharacter", 1f, new (float, string)[0])),
-			"myLabel", Label("Text", sp.transform, "今天也要加油哦！"), "nextBtn", Go("SPNext", sp, false), "textFrame", Go("TextFrame", sp, false));
+			"myLabel", Label("Text", textFrame.transform, "今天也要加油哦！"), "nextBtn", Go("SPNext", sp, false), "textFrame", textFrame);
 		Wire(sp, sp.GetComponent<HomeSPCharacter>(), "OnTap");
 		var player = Go("Player", content);
 		var playerBody = Go("Body", player);
 		Add<PlayerCharacter>(player, "myTrans", player.transform, "myChildTrans", playerBody.transform,
 			"mySPR", Add<SpriteRenderer>(playerBody, "sprite", Art("player")));
-		Set(home, "myUI", homeUI, "myContent", content, "roomNum", 1, "roomMAX", 2, "roomMIN", 0, "posi1", 1,
+		Set(home, "myUI", homeUI, "roomNum", 1, "roomMAX", 2, "roomMIN", 0, "posi1", 1,
 			"moveTrans", rooms.transform, "moveObjs", roomObjs, "moveTime", 0.5f, "positionX", new[] { 1280f, 0f, -1280f },
 			"charaStageSP1", Many(10, i => Art("chara" + i + "_1")), "charaStageSP2", Many(10, i => Art("chara" + i + "_2")),
 			"charaStageSP3", Many(10, i => Art("chara" + i + "_3")), "eveSP", Art("eve_home"), "eve", eve,
@@ -353,7 +354,7 @@ public static class GameScene
 		var frame = Sprite("DFrame", dlg.transform, "frame", false);
 		var content = Go("Content", dlg).transform;
 		var d = System.Enum.GetNames(typeof(DialogManager.dialogEnum)).Take(27).Select(n => Go(n, content, false).transform).ToArray();
-		var close = Button("DialogClose", dlg.transform, dm, "OnCloseDialog", null, false).transform;
+		var close = Button("DialogClose", frame.transform, dm, "OnCloseDialog", null, false).transform;
 		Set(dm, "startUP", startUP, "nameForm", nameForm, "dFrame", frame, "dContent", content, "myTrans", dlg.transform, "closeBtn", close,
 			"dWidth", Many(27, i => 600), "dHeight", Many(27, i => 400), "initLabel", Label("InitLabel", d[13]), "black", black,
 			"initText", new[] { "", "创造男友的地方：选择三个关键词吧！", "商店：用BP购买道具吧！" });
@@ -467,7 +468,7 @@ public static class GameScene
 		var go = Go("MotionTest", parent);
 		var mt = go.AddComponent<MotionTestManager>();
 		var select = Go("MotionSelect", go);
-		for (int i = 0; i < 20; i++) Button(i.ToString(), select.transform, mt, "OnButton");
+		for (int i = 0; i < 12; i++) Button(i.ToString(), select.transform, mt, "OnButton");
 		var motion = Go("MotionPanel", go, false);
 		var motions = Go("Motions", motion).transform;
 		for (int i = 0; i < 7; i++) Button(i.ToString(), motions, mt, "OnMotion");

@@ -7,6 +7,9 @@ using UnityEngine;
 
 public static class Host
 {
+	// In the background: no frames run.
+	static bool paused;
+
 	public static void Main(string[] args)
 	{
 		GameScene.Register();
@@ -25,6 +28,7 @@ public static class Host
 	public static void Launch(int scene)
 	{
 		Player.Reset();
+		paused = false;
 		UM_InAppPurchaseManager.Reset();
 		Player.LoadScene(scene);
 		Player.Frame();
@@ -52,16 +56,18 @@ public static class Host
 				result = "typed into " + arg;
 				break;
 			case "wait":
-				Player.Run(float.Parse(arg));
+				if (paused) System.Threading.Thread.Sleep((int)(float.Parse(arg) * 1000));
+				else Player.Run(float.Parse(arg));
 				return "waited " + arg + " s";
 			case "show":
 				result = Show(arg);
 				break;
 			case "pause":
 				Player.Broadcast("OnApplicationPause", true);
-				result = "paused";
-				break;
+				paused = true;
+				return "paused";
 			case "resume":
+				paused = false;
 				Player.Broadcast("OnApplicationPause", false);
 				result = "resumed";
 				break;

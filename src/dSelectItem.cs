@@ -58,7 +58,7 @@ public class dSelectItem : MonoBehaviour {
                     return;
                 }
 
-                if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaLPPercent() < 1.0f)
+                if (!SingletonMonoBehaviourFast<GameManager>.Instance.getNowStageCharaConfirm() || SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaLPPercent() < 1.0f)
                 {
 					select.SetActive(false);
 					failed.SetActive(true);

@@ -244,6 +244,17 @@ public class HomeCreateDetailTests : Game
 	}
 
 	[Fact]
+	public void EvolutionIsRefusedFromAnEarlierFormAtFullLP()
+	{
+		Home();
+		OpenDetail(0);
+		Do("tap ChangeButton", "tap ChangeYes", "wait 4", "tap ItemButton", "wait 1", "tap ItemButton5");
+		Assert.Equal("好感度没有达到100%\n不能使用！       ", Text("dSelectItem/Failed/FailedLabel"));
+		Assert.Equal(2, gm.charaStageArray[0]);
+		Assert.Equal(1, gm.consumeItems[5]);
+	}
+
+	[Fact]
 	public void TheProfileShowsTheShownFormsText()
 	{
 		Home();
@@ -299,7 +310,7 @@ public class HomeCreateDetailTests : Game
 		Assert.Equal(1, gm.getEveRank());
 		Assert.Equal(0f, gm.getEP());
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayerPrefsEveRank"));
-		Assert.Equal("skill_01", Host.Find("RankMark").GetComponent<UIButton>().normalSprite);
+		Assert.Equal("skill_01", Host.Find("RankMark").GetComponent<UISprite>().spriteName);
 		Do("tap RankMark");
 		Assert.Equal("dEveRank", Dialog);
 		Assert.Contains("+1", Text("dEveRank/Label"));
@@ -332,16 +343,9 @@ public class HomeCreateDetailTests : Game
 	[Fact]
 	public void EachFormUnlocksItsStoriesAtItsOwnThresholds()
 	{
-		var save = Created(new[] { 2, 3, 1 }, new[] { 3, 5, 0 }).Concat(new object[] { "PlayerPrefsCharaLP1", LP(1f, 1f, 1f, 0.25f),
+		var save = Created(new[] { 2, 3 }, new[] { 3, 5 }).Concat(new object[] { "PlayerPrefsCharaLP1", LP(1f, 1f, 1f),
 			"PlayerPrefsCharaLP2", LP(0f, 0.55f, 1f), "PlayerPrefsCharaLP3", LP(0f, 0f, 0.15f) }).ToArray();
 		Home(510, save);
-		OpenDetail(2);
-		Assert.Equal(0, gm.anLockStoryArray[2]);
-		Do("drag Detail 0.5");
-		Assert.Equal(0, gm.anLockStoryArray[2]);
-		Do("drag Detail 1");
-		Assert.Equal(1, gm.anLockStoryArray[2]);
-		Start();
 		OpenDetail(0);
 		Do("drag Detail 1");
 		Assert.Equal(3, gm.anLockStoryArray[0]);

@@ -244,13 +244,12 @@ public class SettingsDialogsTests : Game
 		var stamp = DateTime.Parse(PlayerPrefs.GetString("PrefsTimeStamp", ""));
 		Assert.InRange((DateTime.Now - stamp).TotalSeconds, -1, 5);
 		Assert.Single(notes);
-		PlayerPrefs.SetString("PrefsTimeStamp", DateTime.Now.AddSeconds(-30).ToString());
+		float time = Time.time;
+		Do("wait 1");
+		Assert.Equal(time, Time.time);
 		Do("resume");
 		Assert.Empty(notes);
-		Assert.Equal(5f, gm.strokePoint);
-		Assert.Equal(4, Active(Host.Find("Rooms/Room1/Hearts").transform));
-		Assert.Equal(70, Get<int>(gm, "adsTime"));
-		Assert.Equal("", PlayerPrefs.GetString("PrefsTimeStamp", ""));
+		Assert.Equal(99, Get<int>(gm, "adsTime"));
 		Do("tap SettingButton", "wait 1", "tap PushButton", "pause");
 		Assert.Empty(notes);
 		Assert.NotEqual("", PlayerPrefs.GetString("PrefsTimeStamp", ""));

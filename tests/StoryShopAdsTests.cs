@@ -32,6 +32,7 @@ public class StoryShopAdsTests : Game
 		Do("tap StoryButton", "wait 1");
 		Assert.Equal("达成率006%", Text("PercentLabel"));
 		Assert.Equal("男友0的故事   ", Text("NameLabel"));
+		Assert.False(Tap("StoryLeft"));
 		Do("tap StoryRight");
 		Assert.Equal("？？？的故事   ", Text("NameLabel"));
 		Assert.False(Host.Find("Btns/1").GetComponent<UIButton>().isEnabled);
@@ -40,7 +41,7 @@ public class StoryShopAdsTests : Game
 		Assert.False(Tap("StoryRight"));
 		Do("tap StoryLeft");
 		Assert.Equal(9, Get<int>(gm.storyManager, "tempPage"));
-		Do("tap Btns/0");
+		Do("tap Btns/10", "tap HomeButton", "wait 1", "tap StoryButton", "wait 1", "tap StoryRight", "tap Btns/0");
 		Assert.False(Tap("StoryLeft"));
 		Assert.True(Shown("Grid/0/Two/2/New"));
 		Assert.False(Shown("Grid/0/Two/1/New"));
@@ -171,6 +172,7 @@ public class StoryShopAdsTests : Game
 	public void TheShopListsPricesAndCountsAndBuysSeveralOfAnItem()
 	{
 		ShopSave(510);
+		Assert.False(Tap("ShopLeft"));
 		var prices = new[] { 10, 20, 30, 40, 50, 100 };
 		for (int i = 0; i < 6; i++)
 		{

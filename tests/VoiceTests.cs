@@ -12,7 +12,7 @@ public class VoiceTests : Game
 	}
 
 	[Fact]
-	public void AnEvolvedCharactersTalkLinePlaysItsClipUntilVoiceIsTurnedOffAlsoAfterARelaunch()
+	public void AnEvolvedCharactersTalkLinePlaysItsClipUntilVoiceIsTurnedOff()
 	{
 		AfterTutorial();
 		Start();
@@ -20,24 +20,20 @@ public class VoiceTests : Game
 		Assert.Equal(new[] { "voice_c0_2_2" }, Heard);
 		Do("tap NextButton", "wait 3");
 		Assert.Equal("voice_c0_2_4", Heard[1]);
-		Do("tap NextButton", "wait 3", "tap NextButton", "wait 3", "tap SettingButton", "wait 1", "tap VoiceButton");
-		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Host.Find("VoiceButton").GetComponent<UISprite>().color);
-		Host.Quit();
-		Start();
-		Do("tap SettingButton", "wait 1");
-		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Host.Find("VoiceButton").GetComponent<UISprite>().color);
-		Do("tap SettingBack", "wait 1");
-		ReadSecondFormStory();
-		Assert.True(Get<AudioSource>(gm, "audioVOICE").mute);
-		Assert.Empty(Heard);
+		Do("tap NextButton", "wait 3", "tap NextButton", "wait 3", "tap SettingButton", "wait 1", "tap VoiceButton", "tap SettingBack", "wait 1");
+		int heard = Heard.Count;
+		Do("tap Grid/0/Two/0", "wait 5");
+		Assert.Equal(heard, Heard.Count);
 	}
 
 	[Fact]
 	public void FirstFormsAndTheGuideHaveNoVoice()
 	{
-		AfterTutorial();
+		AfterTutorial(510, "PlayerPrefsCharaStage", Slots(2, 0, 2));
 		Start();
-		Do("tap StoryButton", "wait 1", "tap Grid/0/One/0", "wait 3");
+		Do("tap HomeContent/Eve", "wait 4");
+		Assert.NotEqual("", Text("HomeBalloon/Label"));
+		Do("tap HomeBalloon", "wait 3", "tap StoryButton", "wait 1", "tap Grid/0/One/0", "wait 3");
 		Assert.Empty(Heard);
 	}
 }

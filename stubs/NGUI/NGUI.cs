@@ -51,7 +51,11 @@ public class UIInput : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-	public void ResetPosition() { }
+	// Returns the view to its first child.
+	public void ResetPosition()
+	{
+		foreach (var c in GetComponentsInChildren<UICenterOnChild>(true)) c.centeredObject = c.transform.GetChild(0).gameObject;
+	}
 }
 
 public class SpringPanel : MonoBehaviour
@@ -63,6 +67,17 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public SpringPanel.OnFinished onFinished;
 	public GameObject centeredObject;
+	bool recenter;
+
+	// Once enabled it re-centres on the child shown (the first at the start) and, as the spring ends, reports it.
+	void OnEnable() { recenter = true; }
+
+	void Update()
+	{
+		if (!recenter) return;
+		recenter = false;
+		CenterOn(centeredObject != null ? centeredObject.transform : transform.GetChild(0));
+	}
 
 	public void CenterOn(Transform target)
 	{
@@ -113,7 +128,13 @@ public class UIButton : MonoBehaviour
 	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public bool isEnabled = true;
-	public string normalSprite = "";
+
+	// The sprite the button shows.
+	public string normalSprite
+	{
+		get { return GetComponent<UISprite>().spriteName; }
+		set { GetComponent<UISprite>().spriteName = value; }
+	}
 
 	void OnClick()
 	{
