@@ -56,8 +56,9 @@ public static class Host
 				result = "typed into " + arg;
 				break;
 			case "wait":
-				if (paused) System.Threading.Thread.Sleep((int)(float.Parse(arg) * 1000));
-				else Player.Run(float.Parse(arg));
+				float seconds = float.Parse(arg);
+				if (paused) System.Threading.Thread.Sleep((int)(seconds * 1000));
+				else Player.Run(seconds);
 				return "waited " + arg + " s";
 			case "show":
 				result = Show(arg);
@@ -65,7 +66,8 @@ public static class Host
 			case "pause":
 				Player.Broadcast("OnApplicationPause", true);
 				paused = true;
-				return "paused";
+				result = "paused";
+				break;
 			case "resume":
 				paused = false;
 				Player.Broadcast("OnApplicationPause", false);
@@ -78,7 +80,7 @@ public static class Host
 			default:
 				return "commands: tap PATH, drag PATH SECONDS, type PATH TEXT, wait SECONDS, show [PATH], pause, resume, quit, load N";
 		}
-		Player.Frame();
+		if (!paused) Player.Frame();
 		return result;
 	}
 
