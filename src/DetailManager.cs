@@ -361,6 +361,7 @@ public class DetailManager : ScreenManager
                 maxFlag = true;
                 if (tempStage == 2 || (tempID == 10 && tempStage == 1) || GameManager.Instance.TutorialFlag)
                 {
+                    giftFlag = true;
                     return;
                 }
                 GameManager.Instance.dialogManager.ShowLPMax();

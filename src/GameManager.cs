@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System;
+using System.Globalization;
 using DG.Tweening;
 
 public class GameManager : SingletonMonoBehaviourFast<GameManager>
@@ -359,6 +360,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 			createNumArray[10] = 10;
 			charaStageArray[10] = 1;
 			LPArray1[10] = 1;
+			PlayerPrefsX.SetFloatArray("PlayerPrefsCharaLP1", LPArray1);
 			PlayerPrefsX.SetIntArray("PlayerPrefsCreateID", createIdArray);
 			PlayerPrefsX.SetIntArray("PlayerPrefsCreateNum", createNumArray);
 			PlayerPrefsX.SetIntArray("PlayerPrefsCharaStage", charaStageArray);
@@ -475,7 +477,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		timeStampFlag = true;
 		PlayerPrefs.SetInt("PlayerPrefsAdsTime", adsTime);
 		PlayerPrefs.SetFloat("PlayerPrefsStrokePoint", strokePoint);
-		PlayerPrefs.SetString("PrefsTimeStamp", DateTime.Now.ToString());
+		PlayerPrefs.SetString("PrefsTimeStamp", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 		if (pushFlag) SA_Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("理想的男友 ", "抚摸条恢复了\n快去抚摸男友吧！              ", 1800);
 	}
@@ -489,7 +491,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		{
 			timeStampFlag = false;
 			PlayerPrefs.SetString("PrefsTimeStamp", string.Empty);
-			int timeStamp = (int)(DateTime.Now - DateTime.Parse(timeStampStr)).TotalSeconds;
+			int timeStamp = (int)(DateTime.Now - DateTime.Parse(timeStampStr, CultureInfo.InvariantCulture)).TotalSeconds;
 			adsTime -= timeStamp;
 			if (adsTime <= 0)
 			{
@@ -953,7 +955,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		else
 		{
 			strokeGauge.fillAmount = 0;
-			second -= strokePoint;
+			second += strokePoint;
 			strokePoint = 0;
 		}
 		return addSelectCharacterLP(second * sUP);

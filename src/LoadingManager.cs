@@ -89,7 +89,7 @@ public class LoadingManager : MonoBehaviour
 										onFinish2 ();
 										onFinish2 = null;
 								}
-								white.gameObject.SetActive (true);
+								white.gameObject.SetActive (false);
 
 						});
 				

@@ -568,6 +568,7 @@ public class StoryManager : ScreenManager
 		Debug.Log(str);
 		TextAsset textAsset = Object.Instantiate(Resources.Load(string.Format("Story/{0}/{1}", chara, str))) as TextAsset;
 		string json = textAsset.text;
+		Object.Destroy(textAsset);
 		this.talkDataList = new List<talkData>();
 		this.talkDataList.AddRange(JsonMapper.ToObject<talkData[]>(json));
 	}

@@ -63,7 +63,7 @@ public static class TransformExtension {
 		// Call this once per frame. Each call closes 10 × deltaTime of the gap, about 17% at 60
 		// fps, so y going from 0 toward 10 becomes 1.67. Lerp clamps t at 1, so a frame longer
 		// than 0.1 s snaps to the target.
-		Vector2 mylocalpos = transform.localPosition;
+		Vector3 mylocalpos = transform.localPosition;
 		mylocalpos.y = Mathf.Lerp(mylocalpos.y,y,10 * Time.deltaTime);
 		transform.localPosition = mylocalpos;
 	}
@@ -139,7 +139,7 @@ public static class TransformExtension {
 		Vector3 mypos = transform.position;
 		mypos.x = vc.x;
 		mypos.y = vc.y;
-		mypos.z = vc.y;
+		mypos.z = vc.z;
 		transform.position = mypos;
 	}
 

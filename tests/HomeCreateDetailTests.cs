@@ -338,6 +338,12 @@ public class HomeCreateDetailTests : Game
 		Assert.False(Get<bool>(gm.detailManager, "strokeFlag"));
 		Assert.Equal(gm.strokePoint / 10, Host.Find("StrokeGauge").GetComponent<UISprite>().fillAmount, 4);
 		Assert.Equal(3, gm.anLockStoryArray[0]);
+		// The last frame's stroke (1/30 s) is more than is left: only what is left is credited.
+		Home(510, Created(new[] { 2, 1 }, new[] { 2, 0 }).Concat(new object[] { "PlayerPrefsStrokePoint", 0.02f }).ToArray());
+		OpenDetail(1);
+		before = gm.strokePoint;
+		Do("drag Detail 2");
+		Assert.Equal(before / 20, gm.GetCharacterLPPercent(1, 0), 5);
 	}
 
 	[Fact]

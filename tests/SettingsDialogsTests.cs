@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -241,7 +242,7 @@ public class SettingsDialogsTests : Game
 		AfterTutorial(510, "PlayerPrefsStrokePoint", 0f, "PlayerPrefsAdsTime", 100);
 		Start();
 		Do("pause");
-		var stamp = DateTime.Parse(PlayerPrefs.GetString("PrefsTimeStamp", ""));
+		var stamp = DateTime.Parse(PlayerPrefs.GetString("PrefsTimeStamp", ""), CultureInfo.InvariantCulture);
 		Assert.InRange((DateTime.Now - stamp).TotalSeconds, -1, 5);
 		Assert.Single(notes);
 		float time = Time.time;
@@ -269,7 +270,7 @@ public class SettingsDialogsTests : Game
 		Start();
 		Assert.All(Enumerable.Range(0, 3), r => Assert.Equal(0, Hearts(r)));
 		Do("pause");
-		PlayerPrefs.SetString("PrefsTimeStamp", DateTime.Now.AddSeconds(-seconds).ToString());
+		PlayerPrefs.SetString("PrefsTimeStamp", DateTime.Now.AddSeconds(-seconds).ToString(CultureInfo.InvariantCulture));
 		Do("resume");
 		Assert.Equal(points, gm.strokePoint);
 		Assert.All(Enumerable.Range(0, 3), r => Assert.Equal(hearts, Hearts(r)));
