@@ -51,6 +51,12 @@ public abstract class Game : IDisposable
 
 	protected static T Get<T>(object target, string field) { return (T)Build.Get(target, field); }
 
+	// The commands given, n times over.
+	protected static string[] Times(int n, params string[] commands)
+	{
+		return Enumerable.Repeat(commands, n).SelectMany(x => x).ToArray();
+	}
+
 	protected static string Text(string path) { return Host.Find(path).GetComponent<UILabel>().text; }
 
 	protected static bool Shown(string path) { return Host.Find(path) != null; }

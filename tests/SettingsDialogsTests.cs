@@ -9,11 +9,6 @@ using Xunit;
 // self-running components and the motion-test scene.
 public class SettingsDialogsTests : Game
 {
-	static string[] Times(int n, params string[] commands)
-	{
-		return Enumerable.Repeat(commands, n).SelectMany(x => x).ToArray();
-	}
-
 	static UnityEngine.Object Field(object target, string name) { return Get<UnityEngine.Object>(target, name); }
 
 	void OpenSetting(int bp = 510, params object[] more)

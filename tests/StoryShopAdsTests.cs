@@ -13,7 +13,7 @@ public class StoryShopAdsTests : Game
 
 	static string[] Lines(int taps)
 	{
-		return Enumerable.Repeat(new[] { "tap NextButton", "wait 3" }, taps).SelectMany(x => x).ToArray();
+		return Times(taps, "tap NextButton", "wait 3");
 	}
 
 	// Character 0 in its second form with stories 0..4 open, all read but 4; the guide's 0 and 1 read.
@@ -336,11 +336,11 @@ public class StoryShopAdsTests : Game
 		Assert.Equal("价格 190BP", Text("ShopGrid/5/Item/Value"));
 		Do("tap ShopGrid/4/Item");
 		Assert.False(Tap("BuyLeft"));
-		Do(Enumerable.Repeat("tap BuyRight", 9).ToArray());
+		Do(Times(9, "tap BuyRight"));
 		Assert.Equal("10个 500BP", Text("dBuyConfirm/CountLabel"));
 		Assert.Equal(10, gm.selectItemBuyCount);
 		Assert.False(Tap("BuyRight"));
-		Do(Enumerable.Repeat("tap BuyLeft", 9).ToArray());
+		Do(Times(9, "tap BuyLeft"));
 		Assert.Equal("1个 50BP", Text("dBuyConfirm/CountLabel"));
 		Assert.False(Tap("BuyLeft"));
 		Do("tap BuyRight", "tap BuyCancel", "tap ShopGrid/5/Item");

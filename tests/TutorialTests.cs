@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,12 +7,12 @@ public class TutorialTests : Game
 
 	static string[] Next(int times, float wait = 3)
 	{
-		return Enumerable.Repeat(new[] { "tap nextTButton", "wait " + wait }, times).SelectMany(x => x).ToArray();
+		return Times(times, "tap nextTButton", "wait " + wait);
 	}
 
 	static string[] Talk(int taps)
 	{
-		return Enumerable.Repeat(new[] { "tap NextButton", "wait 3" }, taps).SelectMany(x => x).ToArray();
+		return Times(taps, "tap NextButton", "wait 3");
 	}
 
 	[Fact]
@@ -58,7 +57,7 @@ public class TutorialTests : Game
 		Do(Talk(3));
 		Do("wait 6", "tap BackButton", "wait 2", "tap SBackButton", "wait 3");
 		Do(Next(2));
-		Do(Enumerable.Repeat(new[] { "tap Button", "wait 1" }, 5).SelectMany(x => x).ToArray());
+		Do(Times(5, "tap Button", "wait 1"));
 		Do("wait 2");
 		Do(Next(2));
 		Assert.False(gm.TutorialFlag);
