@@ -125,7 +125,7 @@ public static class Host
 
 	public static string Show(string path)
 	{
-		var gm = SingletonMonoBehaviourFast<GameManager>.Instance;
+		var gm = GameManager.Instance;
 		var text = new StringBuilder();
 		if (gm != null)
 		{

@@ -78,14 +78,14 @@ public class CreateManager : ScreenManager {
 
         botti.transform.localPositionY( -470.0f );
 
-		if (SingletonMonoBehaviourFast<GameManager>.Instance.createCount != 6)
+		if (GameManager.Instance.createCount != 6)
 		{
 
 			wordLabels[0].text = defaultWord[ 0 ];
 			wordLabels[1].text = defaultWord[ 1 ];
 			wordLabels[2].text = defaultWord[ 2 ];
 
-			if (SingletonMonoBehaviourFast<GameManager>.Instance.TutorialFlag)
+			if (GameManager.Instance.TutorialFlag)
 			{
 				valueLabel.text = "BP 0消费";
 			}
@@ -107,7 +107,7 @@ public class CreateManager : ScreenManager {
 			createTitle.spriteName = "main_txt_3";
 			createTitle.MakePixelPerfect();
 			yodare.SetActive(true);
-			SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowCharaMax();
+			GameManager.Instance.dialogManager.ShowCharaMax();
 			compFlag = true;
 
 			defaultWord[0] = "道具关键词①  ";
@@ -123,7 +123,7 @@ public class CreateManager : ScreenManager {
 			wordLabels[2].spacingX = -1;
 
 			valueLabel.text = "BP 50消费";
-			SingletonMonoBehaviourFast<GameManager>.Instance.createValue = 50;
+			GameManager.Instance.createValue = 50;
 
 			words[0].transform.GetChild(0).gameObject.SetActive(true);
 			words[0].transform.GetChild(1).gameObject.SetActive(true);
@@ -255,27 +255,27 @@ public class CreateManager : ScreenManager {
 
 	public void OnOk()
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.selectWordID = selectID;
+		GameManager.Instance.selectWordID = selectID;
 
-		SingletonMonoBehaviourFast<GameManager>.Instance.sWords[0] = wordLabels[0].text;
-		SingletonMonoBehaviourFast<GameManager>.Instance.sWords[1] = wordLabels[1].text;
-		SingletonMonoBehaviourFast<GameManager>.Instance.sWords[2] = wordLabels[2].text;
+		GameManager.Instance.sWords[0] = wordLabels[0].text;
+		GameManager.Instance.sWords[1] = wordLabels[1].text;
+		GameManager.Instance.sWords[2] = wordLabels[2].text;
 
-		SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowCreateConfirm();
+		GameManager.Instance.dialogManager.ShowCreateConfirm();
 	}
 
 	public void OnCreateConfirm()
 	{
-		if (SingletonMonoBehaviourFast<GameManager>.Instance.confirmCurrencyFreeCreate())
+		if (GameManager.Instance.confirmCurrencyFreeCreate())
 		{
             if (compFlag)
             {
                 if (selectID[0] == selectID[1] && selectID[0] == selectID[2])
                 {
-                    SingletonMonoBehaviourFast<GameManager>.Instance.selectItem = selectID[0];
-                    SingletonMonoBehaviourFast<GameManager>.Instance.addCurrencyFree(-50);
-                    SingletonMonoBehaviourFast<GameManager>.Instance.addSelectConsumeItem();
-                    SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowCreateItem();
+                    GameManager.Instance.selectItem = selectID[0];
+                    GameManager.Instance.addCurrencyFree(-50);
+                    GameManager.Instance.addSelectConsumeItem();
+                    GameManager.Instance.dialogManager.ShowCreateItem();
 
                     selectBoxNum = -1;
                     selectID[0] = -1;
@@ -301,7 +301,7 @@ public class CreateManager : ScreenManager {
                     wordLabels[2].text = defaultWord[2];
                 }
                 else {
-                    SingletonMonoBehaviourFast<GameManager>.Instance.FailedCreateCharacter();
+                    GameManager.Instance.FailedCreateCharacter();
                 }
             }
             else {
@@ -310,16 +310,16 @@ public class CreateManager : ScreenManager {
                 if (freeWords1[step] == selectID[1] && freeWords2[step] == selectID[2])
                 {
                     this.HideFixWord(step);
-                    SingletonMonoBehaviourFast<GameManager>.Instance.CreateCharacter(step);
+                    GameManager.Instance.CreateCharacter(step);
                 }
                 else
                 {
-                    SingletonMonoBehaviourFast<GameManager>.Instance.FailedCreateCharacter();
+                    GameManager.Instance.FailedCreateCharacter();
                 }
             }
 		}
 		else {
-			SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowBuyFailed();
+			GameManager.Instance.dialogManager.ShowBuyFailed();
 		}
 	}
 

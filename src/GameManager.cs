@@ -896,7 +896,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 	public bool OnConfirmTStoryPercents ()
 	{
 		if(anLockStoryArray[10] >= 2) return false;
-		return tStoryPercents[SingletonMonoBehaviourFast<GameManager>.Instance.anLockStoryArray[10] + 1] <= SingletonMonoBehaviourFast<GameManager>.Instance.alreadyReadCount;
+		return tStoryPercents[anLockStoryArray[10] + 1] <= alreadyReadCount;
 	}
 	
 	void addStroke()
@@ -1303,7 +1303,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 	
 	public void OnMotion()
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.OnAnimation(int.Parse(UIButton.current.name)+1, 0);
+		OnAnimation(int.Parse(UIButton.current.name)+1, 0);
 	}
 	
 	public void OnAnimation(int faceNum, int bodyNum)
@@ -1400,7 +1400,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
         if (flag && num == 10)
         {
             ShowStory();
-			SingletonMonoBehaviourFast<GameManager>.instance.storyManager.OnPreEnding();
+			storyManager.OnPreEnding();
         }
         else
         {

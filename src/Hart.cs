@@ -46,6 +46,6 @@ public class Hart : MonoBehaviour
 		gameObject.SetActive(false);
 
 		//パーティクル表示
-		SingletonMonoBehaviourFast<GameManager>.Instance.OnBPParticle(mySPTrans.position);
+		GameManager.Instance.OnBPParticle(mySPTrans.position);
 	}
 }

@@ -9,14 +9,14 @@ public class HartEffect : MonoBehaviour
 	void OnEnable()
 	{
 		//表示されたら0.5秒かけてハートを吸収
-		myTrans.DOMove(SingletonMonoBehaviourFast<GameManager>.Instance.hartTarget.position, 0.5f).OnComplete(MoveComp);
+		myTrans.DOMove(GameManager.Instance.hartTarget.position, 0.5f).OnComplete(MoveComp);
 	}
 
 	void MoveComp()
 	{
 		gameObject.SetActive(false);
 		//ハートBPを獲得
-		SingletonMonoBehaviourFast<GameManager>.Instance.getHart();
+		GameManager.Instance.getHart();
 
 
 	}

@@ -11,7 +11,7 @@ public class SelectCharaButton : MonoBehaviour
 	//タップ
 	public void OnTap()
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.ShowDetail(id);
+		GameManager.Instance.ShowDetail(id);
 	}
 
 	//段階によって画像を変更

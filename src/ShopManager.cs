@@ -39,28 +39,28 @@ public class ShopManager : ScreenManager
 		this.grid.onFinished = new SpringPanel.OnFinished(this.OnScrollFinished);
 		for (int i = 0; i <= 5; i++)
 		{
-			this.valueLabels[i].text = string.Format("价格 {0}BP", SingletonMonoBehaviourFast<GameManager>.Instance.getItemValue(i));
+			this.valueLabels[i].text = string.Format("价格 {0}BP", GameManager.Instance.getItemValue(i));
 		}
 	}
 
 	private void OnEnable()
 	{
 		this.OnUpdateItemCount();
-		SingletonMonoBehaviourFast<GameManager>.Instance.isReadyShopUnityAds();
+		GameManager.Instance.isReadyShopUnityAds();
 	}
 
 	private void OnDisable()
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.selectItemBuyCount = 1;
+		GameManager.Instance.selectItemBuyCount = 1;
 	}
 
 	public void OnUpdateItemCount()
 	{
 		for (int i = 0; i < 6; i++)
 		{
-			this.countLabels[i].text = string.Format("所持 {0}个", SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[i]);
+			this.countLabels[i].text = string.Format("所持 {0}个", GameManager.Instance.consumeItems[i]);
 		}
-		this.valueLabels[5].text = string.Format("价格 {0}BP", SingletonMonoBehaviourFast<GameManager>.Instance.getItemValue(5));
+		this.valueLabels[5].text = string.Format("价格 {0}BP", GameManager.Instance.getItemValue(5));
 	}
 
 	public void UnityAds(bool ok)
@@ -70,8 +70,8 @@ public class ShopManager : ScreenManager
 
 	public void OnTap(string num)
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.selectItem = int.Parse(num);
-		SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowBuyConfirm();
+		GameManager.Instance.selectItem = int.Parse(num);
+		GameManager.Instance.dialogManager.ShowBuyConfirm();
 	}
 
 	public void OnTap2(string num)
@@ -79,37 +79,37 @@ public class ShopManager : ScreenManager
 		switch (num)
 		{
 			case "0":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyNonConsume1();
+				GameManager.Instance.purcharManager.BuyNonConsume1();
 				break;
 			case "1":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyNonConsume2();
+				GameManager.Instance.purcharManager.BuyNonConsume2();
 				break;
 			case "2":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyNonConsume3();
+				GameManager.Instance.purcharManager.BuyNonConsume3();
 				break;
 			case "3":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyNonConsume4();
+				GameManager.Instance.purcharManager.BuyNonConsume4();
 				break;
 			case "4":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyNonConsume5();
+				GameManager.Instance.purcharManager.BuyNonConsume5();
 				break;
 			case "5":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyItem1();
+				GameManager.Instance.purcharManager.BuyItem1();
 				break;
 			case "6":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyItem2();
+				GameManager.Instance.purcharManager.BuyItem2();
 				break;
 			case "7":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyItem3();
+				GameManager.Instance.purcharManager.BuyItem3();
 				break;
 			case "8":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyItem4();
+				GameManager.Instance.purcharManager.BuyItem4();
 				break;
 			case "9":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyItem5();
+				GameManager.Instance.purcharManager.BuyItem5();
 				break;
 			case "10":
-				SingletonMonoBehaviourFast<GameManager>.Instance.purcharManager.BuyItem6();
+				GameManager.Instance.purcharManager.BuyItem6();
 				break;
 		}
 	}

@@ -8,7 +8,7 @@ public class StartUP : MonoBehaviour
 
 	void OnEnable()
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.BottiYouSE();
+		GameManager.Instance.BottiYouSE();
 
 		mySP.alpha = 0.5f;
 		DOTween.To(() => 0.5f, (alpha) =>
@@ -27,13 +27,13 @@ public class StartUP : MonoBehaviour
 		}, 0, 0.5f).OnComplete(()=>{
 			gameObject.SetActive(false);
 
-			if (SingletonMonoBehaviourFast<GameManager>.Instance.TutorialFlag)
+			if (GameManager.Instance.TutorialFlag)
 			{
-				SingletonMonoBehaviourFast<GameManager>.Instance.EndOP();
+				GameManager.Instance.EndOP();
 			}
 			else
 			{
-				SingletonMonoBehaviourFast<GameManager>.Instance.GameStart();
+				GameManager.Instance.GameStart();
 			}
 		});
 	}

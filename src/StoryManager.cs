@@ -131,7 +131,7 @@ public class StoryManager : ScreenManager
 
 	public void OnSelectMove()
 	{
-		if (SingletonMonoBehaviourFast<GameManager>.Instance.scMoveLock)
+		if (GameManager.Instance.scMoveLock)
 		{
 			return;
 		}
@@ -142,7 +142,7 @@ public class StoryManager : ScreenManager
 
 	public void OnLeft()
 	{
-		if (SingletonMonoBehaviourFast<GameManager>.Instance.scMoveLock)
+		if (GameManager.Instance.scMoveLock)
 		{
 			return;
 		}
@@ -157,7 +157,7 @@ public class StoryManager : ScreenManager
 
 	public void OnRight()
 	{
-		if (SingletonMonoBehaviourFast<GameManager>.Instance.scMoveLock)
+		if (GameManager.Instance.scMoveLock)
 		{
 			return;
 		}
@@ -172,17 +172,17 @@ public class StoryManager : ScreenManager
 
 	public void ConfirmPercent()
 	{
-		this.percentLabel.text = string.Format("达成率{0:000}%", SingletonMonoBehaviourFast<GameManager>.Instance.alreadyReadCount / 105f * 100f);
+		this.percentLabel.text = string.Format("达成率{0:000}%", GameManager.Instance.alreadyReadCount / 105f * 100f);
 	}
 
 	private void ChangeName()
 	{
 		if (this.tempPage != 10)
 		{
-			this.nameLabel.text = string.Format("{0}的故事   ", SingletonMonoBehaviourFast<GameManager>.Instance.getCharacterName(this.tempPage));
+			this.nameLabel.text = string.Format("{0}的故事   ", GameManager.Instance.getCharacterName(this.tempPage));
 			return;
 		}
-		this.nameLabel.text = string.Format("{0}的故事   ", SingletonMonoBehaviourFast<GameManager>.Instance.charaName);
+		this.nameLabel.text = string.Format("{0}的故事   ", GameManager.Instance.charaName);
 	}
 
 	private void OnScrollFinished()
@@ -220,7 +220,7 @@ public class StoryManager : ScreenManager
 	public void OnShowOP()
 	{
 		this.myUI.SetActive(false);
-		SingletonMonoBehaviourFast<GameManager>.Instance.tutorialManager.showOP();
+		GameManager.Instance.tutorialManager.showOP();
 		GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
 		GoogleAnalytics.Client.SetEventCategory("故事阅读数   ");
 		GoogleAnalytics.Client.SetEventAction("OP");
@@ -230,7 +230,7 @@ public class StoryManager : ScreenManager
 	public void OnShowED1()
 	{
 		this.myUI.SetActive(false);
-		SingletonMonoBehaviourFast<GameManager>.Instance.tutorialManager.showED1(false);
+		GameManager.Instance.tutorialManager.showED1(false);
 		GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
 		GoogleAnalytics.Client.SetEventCategory("故事阅读数   ");
 		GoogleAnalytics.Client.SetEventAction("ED1");
@@ -240,7 +240,7 @@ public class StoryManager : ScreenManager
 	public void OnShowED2()
 	{
 		this.myUI.SetActive(false);
-		SingletonMonoBehaviourFast<GameManager>.Instance.tutorialManager.showED2(false);
+		GameManager.Instance.tutorialManager.showED2(false);
 		GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
 		GoogleAnalytics.Client.SetEventCategory("故事阅读数   ");
 		GoogleAnalytics.Client.SetEventAction("ED2");
@@ -258,7 +258,7 @@ public class StoryManager : ScreenManager
 		this.tempPage = 10;
 		this.selectStage = 1;
 		this.selectTalk = 3;
-		SingletonMonoBehaviourFast<GameManager>.Instance.OnShowStoryCharacter(10, 0);
+		GameManager.Instance.OnShowStoryCharacter(10, 0);
 		this.select.SetActive(false);
 		this.TalkInit();
 	}
@@ -280,11 +280,11 @@ public class StoryManager : ScreenManager
 
 	private void OnSelectStory(int stage, int num)
 	{
-		if (!SingletonMonoBehaviourFast<GameManager>.Instance.common.activeSelf)
+		if (!GameManager.Instance.common.activeSelf)
 		{
 			return;
 		}
-		int num2 = SingletonMonoBehaviourFast<GameManager>.Instance.createIdArray[this.tempPage];
+		int num2 = GameManager.Instance.createIdArray[this.tempPage];
 		int num3 = 0;
 		if (num2 != 10)
 		{
@@ -311,10 +311,10 @@ public class StoryManager : ScreenManager
 		}
 		Debug.Log("cId    : " + num2);
 		Debug.Log("number : " + num3);
-		if (num3 <= SingletonMonoBehaviourFast<GameManager>.Instance.anLockStoryArray[num2])
+		if (num3 <= GameManager.Instance.anLockStoryArray[num2])
 		{
-			this.RSFlag = SingletonMonoBehaviourFast<GameManager>.Instance.RSArrays[num2][num3];
-			SingletonMonoBehaviourFast<GameManager>.Instance.OnShowStoryCharacter(num2, stage);
+			this.RSFlag = GameManager.Instance.RSArrays[num2][num3];
+			GameManager.Instance.OnShowStoryCharacter(num2, stage);
 			this.selectStage = stage + 1;
 			this.selectTalk = num3;
 			this.select.SetActive(false);
@@ -333,7 +333,7 @@ public class StoryManager : ScreenManager
 
 	public void OnAnLockEnding(int i)
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.alreadyReadCount++;
+		GameManager.Instance.alreadyReadCount++;
 		this.endSP[i].spriteName = "thumbnail_ed" + (i + 1);
 		this.endBox[i].enabled = true;
 		this.ConfirmPercent();
@@ -346,28 +346,28 @@ public class StoryManager : ScreenManager
 		this.animeFlag = false;
 		this.talkFlag = false;
 		this.talkNum = 0;
-		this.OnLoadStory(SingletonMonoBehaviourFast<GameManager>.Instance.createIdArray[this.tempPage], this.selectStage, this.selectTalk);
+		this.OnLoadStory(GameManager.Instance.createIdArray[this.tempPage], this.selectStage, this.selectTalk);
 		this.talkMax = this.talkDataList.Count;
 		this.talkLabel.text = string.Empty;
 		this.talkName.text = string.Empty;
-		this.talkNameNum = SingletonMonoBehaviourFast<GameManager>.Instance.createIdArray[this.tempPage];
+		this.talkNameNum = GameManager.Instance.createIdArray[this.tempPage];
 	}
 
 	public void OnSelectInitStory(int id, int stage)
 	{
 		Debug.Log("OnSelectInitStory ID : " + id);
-		this.tempPage = SingletonMonoBehaviourFast<GameManager>.Instance.createNumArray[id];
+		this.tempPage = GameManager.Instance.createNumArray[id];
 		this.selectStage = stage;
 		if (id != 10)
 		{
-			this.selectTalk = SingletonMonoBehaviourFast<GameManager>.Instance.anLockStoryArray[id];
+			this.selectTalk = GameManager.Instance.anLockStoryArray[id];
 		}
 		else
 		{
-			SingletonMonoBehaviourFast<GameManager>.Instance.anLockStoryArray[10]++;
-			this.OnAnLockStory(SingletonMonoBehaviourFast<GameManager>.Instance.createNumArray[10], SingletonMonoBehaviourFast<GameManager>.Instance.anLockStoryArray[10]);
-			this.selectTalk = SingletonMonoBehaviourFast<GameManager>.Instance.anLockStoryArray[10];
-			PlayerPrefsX.SetIntArray("PlayerPrefsAnLockStory", SingletonMonoBehaviourFast<GameManager>.Instance.anLockStoryArray);
+			GameManager.Instance.anLockStoryArray[10]++;
+			this.OnAnLockStory(GameManager.Instance.createNumArray[10], GameManager.Instance.anLockStoryArray[10]);
+			this.selectTalk = GameManager.Instance.anLockStoryArray[10];
+			PlayerPrefsX.SetIntArray("PlayerPrefsAnLockStory", GameManager.Instance.anLockStoryArray);
 			PlayerPrefs.Save();
 		}
 		this.select.SetActive(false);
@@ -385,7 +385,7 @@ public class StoryManager : ScreenManager
 		this.talkMax = this.talkDataList.Count;
 		this.talkLabel.text = string.Empty;
 		this.talkName.text = string.Empty;
-		this.talkNameNum = SingletonMonoBehaviourFast<GameManager>.Instance.createIdArray[this.tempPage];
+		this.talkNameNum = GameManager.Instance.createIdArray[this.tempPage];
 	}
 
 	public void TalkStart()
@@ -395,7 +395,7 @@ public class StoryManager : ScreenManager
 		this.arrow.alpha = 0f;
 		this.backBtn.SetActive(this.RSFlag);
 		this.OnTalk();
-		SingletonMonoBehaviourFast<GameManager>.Instance.ChangeBGM(GameManager.PlayAudio.bgm3, true);
+		GameManager.Instance.ChangeBGM(GameManager.PlayAudio.bgm3, true);
 	}
 
 	public void OnTalk()
@@ -419,7 +419,7 @@ public class StoryManager : ScreenManager
 			if (extra < 3)
 			{
 				int character = this.talkDataList[this.talkNum].Character;
-				string text = string.Format(this.talkDataList[this.talkNum].Text, SingletonMonoBehaviourFast<GameManager>.Instance.charaName);
+				string text = string.Format(this.talkDataList[this.talkNum].Text, GameManager.Instance.charaName);
 				this.talkFlag = true;
 				this.talkSpeed = (float)text.Length * 0.065f;
 				this.arrow.alpha = 0f;
@@ -428,17 +428,17 @@ public class StoryManager : ScreenManager
 					case 0:
 						this.talkLabel.color = this.kanojoC;
 						this.talkName.color = this.kanojoC;
-						this.talkName.text = SingletonMonoBehaviourFast<GameManager>.Instance.names[this.talkNameNum];
+						this.talkName.text = GameManager.Instance.names[this.talkNameNum];
 						break;
 					case 1:
 						this.talkLabel.color = this.eveC;
 						this.talkName.color = this.eveC;
-						this.talkName.text = SingletonMonoBehaviourFast<GameManager>.Instance.names[10];
+						this.talkName.text = GameManager.Instance.names[10];
 						break;
 					case 2:
 						this.talkName.color = Color.black;
 						this.talkLabel.color = Color.black;
-						this.talkName.text = SingletonMonoBehaviourFast<GameManager>.Instance.names[11];
+						this.talkName.text = GameManager.Instance.names[11];
 						break;
 					case 3:
 						this.talkName.color = Color.black;
@@ -446,9 +446,9 @@ public class StoryManager : ScreenManager
 						this.talkName.text = string.Empty;
 						break;
 				}
-				SingletonMonoBehaviourFast<GameManager>.Instance.OnVoice(this.talkDataList[this.talkNum].Voice);
-				SingletonMonoBehaviourFast<GameManager>.Instance.OnExtraAnime(extra);
-				SingletonMonoBehaviourFast<GameManager>.Instance.OnAnimation(this.talkDataList[this.talkNum].Face, this.talkDataList[this.talkNum].Body);
+				GameManager.Instance.OnVoice(this.talkDataList[this.talkNum].Voice);
+				GameManager.Instance.OnExtraAnime(extra);
+				GameManager.Instance.OnAnimation(this.talkDataList[this.talkNum].Face, this.talkDataList[this.talkNum].Body);
 				DOTween.To(() => string.Empty, delegate(string x)
 				{
 					this.talkLabel.text = x;
@@ -473,19 +473,19 @@ public class StoryManager : ScreenManager
 	{
 		this.select.SetActive(true);
 		this.talk.SetActive(false);
-		SingletonMonoBehaviourFast<GameManager>.Instance.ChangeBGM(GameManager.PlayAudio.bgm1, true);
+		GameManager.Instance.ChangeBGM(GameManager.PlayAudio.bgm1, true);
 	}
 
 	public void BackSelect()
 	{
 		this.talkTap.enabled = false;
-		Debug.Log("ALEADY READ COUNT BEFORE : " + SingletonMonoBehaviourFast<GameManager>.Instance.alreadyReadCount);
+		Debug.Log("ALEADY READ COUNT BEFORE : " + GameManager.Instance.alreadyReadCount);
 		if (this.endingFlag)
 		{
 			this.endingFlag = false;
 			this.TalkEnd();
-			SingletonMonoBehaviourFast<GameManager>.Instance.ShowHome();
-			SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowChoises();
+			GameManager.Instance.ShowHome();
+			GameManager.Instance.dialogManager.ShowChoises();
 			return;
 		}
 		if (this.OnRSConfirm())
@@ -493,30 +493,30 @@ public class StoryManager : ScreenManager
 			this.takeruFlag = true;
 			this.OnSelectInitStory(10, 1);
 			this.OnTalkInit();
-			SingletonMonoBehaviourFast<GameManager>.Instance.OnContinueStory();
+			GameManager.Instance.OnContinueStory();
 			return;
 		}
 		if (this.takeruFlag)
 		{
 			this.takeruFlag = false;
-			SingletonMonoBehaviourFast<GameManager>.Instance.OnHideStoryCharacter();
-			SingletonMonoBehaviourFast<GameManager>.Instance.ShowHome();
+			GameManager.Instance.OnHideStoryCharacter();
+			GameManager.Instance.ShowHome();
 		}
 		if (this.normalFlag)
 		{
 			this.backBtn.SetActive(false);
-			SingletonMonoBehaviourFast<GameManager>.Instance.OnHideStoryCharacter();
+			GameManager.Instance.OnHideStoryCharacter();
 			return;
 		}
 		this.TalkEnd();
-		SingletonMonoBehaviourFast<GameManager>.Instance.common.SetActive(true);
-		SingletonMonoBehaviourFast<GameManager>.Instance.OnResetTrigger();
-		SingletonMonoBehaviourFast<GameManager>.Instance.ShowDetail(SingletonMonoBehaviourFast<GameManager>.Instance.createIdArray[this.tempPage]);
-		if (!SingletonMonoBehaviourFast<GameManager>.Instance.TutorialFlag && this.tempPage != 10)
+		GameManager.Instance.common.SetActive(true);
+		GameManager.Instance.OnResetTrigger();
+		GameManager.Instance.ShowDetail(GameManager.Instance.createIdArray[this.tempPage]);
+		if (!GameManager.Instance.TutorialFlag && this.tempPage != 10)
 		{
 			if (this.selectTalk == 0 || this.selectTalk == 2 || this.selectTalk == 5)
 			{
-				SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowShare();
+				GameManager.Instance.dialogManager.ShowShare();
 			}
 		}
 	}
@@ -526,10 +526,10 @@ public class StoryManager : ScreenManager
 		if (!this.RSFlag)
 		{
 			Debug.Log("FIRST FINISH !");
-			SingletonMonoBehaviourFast<GameManager>.Instance.OnSelectStoryReadComp(this.talkNameNum, this.selectTalk);
+			GameManager.Instance.OnSelectStoryReadComp(this.talkNameNum, this.selectTalk);
 			this.storyBtns[this.tempPage].OnReadStory(this.selectTalk);
-			Debug.Log("ALEADY READ COUNT : " + SingletonMonoBehaviourFast<GameManager>.Instance.alreadyReadCount);
-			return SingletonMonoBehaviourFast<GameManager>.Instance.OnConfirmTStoryPercents();
+			Debug.Log("ALEADY READ COUNT : " + GameManager.Instance.alreadyReadCount);
+			return GameManager.Instance.OnConfirmTStoryPercents();
 		}
 		return false;
 	}

@@ -207,7 +207,7 @@ public class TutorialManager : MonoBehaviour
 			// 文字送り実行
 
 			string tNum = tDataList[talkNum].talkCNum;
-			string talkText = string.Format(tDataList[talkNum].talkText, SingletonMonoBehaviourFast<GameManager>.Instance.charaName);
+			string talkText = string.Format(tDataList[talkNum].talkText, GameManager.Instance.charaName);
 			tGimmic = tDataList[talkNum].talkAnime;
 			
 			tIcon.spriteName = names[int.Parse(tNum)];
@@ -242,7 +242,7 @@ public class TutorialManager : MonoBehaviour
 		tuto.SetActive(false);
 		gameObject.SetActive(false);
 
-		SingletonMonoBehaviourFast<GameManager>.Instance.TutorialEnd();
+		GameManager.Instance.TutorialEnd();
 	}
 
 	//----------------------ギミック
@@ -255,9 +255,9 @@ public class TutorialManager : MonoBehaviour
 		{
 			case 1:
 				//おしゃれ度表示
-				SingletonMonoBehaviourFast<GameManager>.Instance.showEvePartcle.gameObject.SetActive(true);
-				SingletonMonoBehaviourFast<GameManager>.Instance.showEvePartcle.Emit(20);
-				SingletonMonoBehaviourFast<GameManager>.Instance.homeManager.eve.gameObject.SetActive(true);
+				GameManager.Instance.showEvePartcle.gameObject.SetActive(true);
+				GameManager.Instance.showEvePartcle.Emit(20);
+				GameManager.Instance.homeManager.eve.gameObject.SetActive(true);
 				break;
 
 			case 2:
@@ -271,7 +271,7 @@ public class TutorialManager : MonoBehaviour
 				//矢印表示ON
 				arrow.gameObject.SetActive(true);
 
-				SingletonMonoBehaviourFast<GameManager>.Instance.common.SetActive(true);
+				GameManager.Instance.common.SetActive(true);
 
 				break;
 
@@ -533,7 +533,7 @@ public class TutorialManager : MonoBehaviour
 			//完成部　戻る
 			case "SBackButton":
 
-				SingletonMonoBehaviourFast<GameManager>.Instance.HomeTutorial();
+				GameManager.Instance.HomeTutorial();
 
 				//矢印表示OFF
 				arrow.gameObject.SetActive(false);
@@ -592,7 +592,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		edNum = 0;
 
-		SingletonMonoBehaviourFast<GameManager>.Instance.ChangeBGM(GameManager.PlayAudio.bgmOP, true);
+		GameManager.Instance.ChangeBGM(GameManager.PlayAudio.bgmOP, true);
 
 		gameObject.SetActive(true);
 		oped.SetActive(true);
@@ -613,7 +613,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		edNum = 1;
 
-		SingletonMonoBehaviourFast<GameManager>.Instance.ChangeBGM(GameManager.PlayAudio.bgmOP, true);
+		GameManager.Instance.ChangeBGM(GameManager.PlayAudio.bgmOP, true);
 
 		endingFlag = end;
 		
@@ -638,7 +638,7 @@ public class TutorialManager : MonoBehaviour
 		edNum = 2;
 
 		//何もなしサウンド
-		SingletonMonoBehaviourFast<GameManager>.Instance.ChangeBGM(GameManager.PlayAudio.stop, true);
+		GameManager.Instance.ChangeBGM(GameManager.PlayAudio.stop, true);
 
 		endingFlag = end;
 		
@@ -722,20 +722,20 @@ public class TutorialManager : MonoBehaviour
 		animeFlag = false;
 
 		//BGM変更
-		SingletonMonoBehaviourFast<GameManager>.Instance.ChangeBGM(GameManager.PlayAudio.bgm1, true);
+		GameManager.Instance.ChangeBGM(GameManager.PlayAudio.bgm1, true);
 
 		//チュートリアルだったら次タップへ
-		if (SingletonMonoBehaviourFast<GameManager>.Instance.TutorialFlag)
+		if (GameManager.Instance.TutorialFlag)
 		{
-			SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowNameForm();
+			GameManager.Instance.dialogManager.ShowNameForm();
 		}
 		else
 		{
 			//エンディングフラグがtrueならクリア演出
-			if (endingFlag) SingletonMonoBehaviourFast<GameManager>.Instance.GameClear();
+			if (endingFlag) GameManager.Instance.GameClear();
 
 			//ストーリーからOPEDの終わりを知らせる
-			SingletonMonoBehaviourFast<GameManager>.Instance.storyManager.OnHideOPED();
+			GameManager.Instance.storyManager.OnHideOPED();
 
 			gameObject.SetActive(false);
 		}
@@ -786,7 +786,7 @@ public class TutorialManager : MonoBehaviour
 			}, 0, 1).OnComplete(() =>
 			{
 				//ED2　非正規エンディングは最後のみBGMを変更
-				if (edNum == 2 && talkNum == 11) SingletonMonoBehaviourFast<GameManager>.Instance.ChangeBGM(GameManager.PlayAudio.bgmED2, true);
+				if (edNum == 2 && talkNum == 11) GameManager.Instance.ChangeBGM(GameManager.PlayAudio.bgmED2, true);
 
 				animeFlag = false;
 				nextBtn.enabled = true;

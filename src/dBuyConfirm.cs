@@ -18,14 +18,14 @@ public class dBuyConfirm : MonoBehaviour {
 
     // Use this for initialization
     void OnEnable () {
-	    int item = SingletonMonoBehaviourFast<GameManager>.Instance.selectItem;
+	    int item = GameManager.Instance.selectItem;
 	    count = 1;
 
 	    LBtn.isEnabled = false;
 	    RBtn.isEnabled = item != 5;
 
-	    SingletonMonoBehaviourFast<GameManager>.Instance.selectItemBuyCount = 1;
-	    itemLabel.text = string.Format("{0}", SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItemName());
+	    GameManager.Instance.selectItemBuyCount = 1;
+	    itemLabel.text = string.Format("{0}", GameManager.Instance.getSelectItemName());
 	    itemIcon.spriteName = string.Format("item_{0}", item);
 	    itemIcon.MakePixelPerfect();
 
@@ -34,8 +34,8 @@ public class dBuyConfirm : MonoBehaviour {
 
     private void ShowUpdate()
     {
-		SingletonMonoBehaviourFast<GameManager>.Instance.selectItemBuyCount = count;
-        countLabel.text = string.Format("{0}个 {1}BP", count, SingletonMonoBehaviourFast<GameManager>.Instance.getItemValue(SingletonMonoBehaviourFast<GameManager>.Instance.selectItem));
+		GameManager.Instance.selectItemBuyCount = count;
+        countLabel.text = string.Format("{0}个 {1}BP", count, GameManager.Instance.getItemValue(GameManager.Instance.selectItem));
     }
 
     public void OnLeft()

@@ -11,10 +11,10 @@ public class dBuySuccess : MonoBehaviour {
 
     // Use this for initialization
     void OnEnable () {
-  	    int item = SingletonMonoBehaviourFast<GameManager>.Instance.selectItem;
+  	    int item = GameManager.Instance.selectItem;
 
-        itemLabel.text = SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItemName();
-        countLabel.text = string.Format("所持数 {0}个", SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[item]);
+        itemLabel.text = GameManager.Instance.getSelectItemName();
+        countLabel.text = string.Format("所持数 {0}个", GameManager.Instance.consumeItems[item]);
         itemIcon.spriteName = string.Format("item_{0}", item);
         itemIcon.MakePixelPerfect();
     }

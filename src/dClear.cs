@@ -13,7 +13,7 @@ public class dClear : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.eveRankFlag)
+        if (GameManager.Instance.eveRankFlag)
         {
             eve.transform.localPositionY(-20f);
             label.transform.localPositionY(115f);
@@ -28,8 +28,8 @@ public class dClear : MonoBehaviour {
         eve.SetActive(false);
         btn.SetActive(false);
         
-		SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(true);
-        SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.transform.localPositionXY(330f, 215.0f);
+		GameManager.Instance.dialogManager.closeBtn.gameObject.SetActive(true);
+        GameManager.Instance.dialogManager.closeBtn.transform.localPositionXY(330f, 215.0f);
         
 		label.transform.localPositionY(0f);
         label.text = "和拟人化的亚当的好感度到达了MAX之后\n就能看到你没有选的另一个\n结局的故事...！\n以故事达成率100%为目标吧！             ";

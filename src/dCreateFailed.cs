@@ -6,7 +6,7 @@ public class dCreateFailed : MonoBehaviour {
 
     // Use this for initialization
     void OnEnable () {
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.clearFlag)
+        if (GameManager.Instance.clearFlag)
         {
             label.text = "很可惜...\n创造失败了\n※通关后亚当的经验值\n会达到MAX！\n请尽力的触摸+送礼\n提升他的好感度吧♪          ";
         }

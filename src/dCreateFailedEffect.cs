@@ -9,7 +9,7 @@ public class dCreateFailedEffect : MonoBehaviour {
     // Use this for initialization
 	void OnEnable () {
         Invoke( "OnEmit", 1.0f );
-        SingletonMonoBehaviourFast<GameManager>.Instance.BadSE();
+        GameManager.Instance.BadSE();
 	}
 
     private void OnEmit()

@@ -14,7 +14,7 @@ public class dCreateHint : MonoBehaviour {
 
     // Use this for initialization
 	void OnEnable () {
-        hintLabel.text = hintText[SingletonMonoBehaviourFast<GameManager>.Instance.selectWordID[0] - 13];
+        hintLabel.text = hintText[GameManager.Instance.selectWordID[0] - 13];
 	    closeBtn.isEnabled = false;
         Invoke("CloseOK" , 1.2f);
 	}

@@ -8,7 +8,7 @@ public class dCreateItem : MonoBehaviour {
 
     // Use this for initialization
     void OnEnable () {
-        itemSP.spriteName = "item_" + SingletonMonoBehaviourFast<GameManager>.Instance.selectItem;
-        itemLB.text = string.Format("所持数 {0}个", SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[SingletonMonoBehaviourFast<GameManager>.Instance.selectItem]);
+        itemSP.spriteName = "item_" + GameManager.Instance.selectItem;
+        itemLB.text = string.Format("所持数 {0}个", GameManager.Instance.consumeItems[GameManager.Instance.selectItem]);
      }
 }

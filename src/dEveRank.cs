@@ -9,7 +9,7 @@ public class dEveRank : MonoBehaviour {
 
     // Use this for initialization
     void OnEnable () {
-        int rank = SingletonMonoBehaviourFast<GameManager>.Instance.getEveRank();
+        int rank = GameManager.Instance.getEveRank();
         eveRank.spriteName = "skill_0" + rank;
         label.text = string.Format("在首页画面点击BP的时候\n所得的点数将变成+{0}         ", rank);
     }

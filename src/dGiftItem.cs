@@ -8,8 +8,8 @@ public class dGiftItem : MonoBehaviour {
     
     // Use this for initialization
     void OnEnable () {
-        itemLabel.text = SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItemName();
-        itemIcon.spriteName = string.Format("item_{0}", SingletonMonoBehaviourFast<GameManager>.Instance.selectItem);
+        itemLabel.text = GameManager.Instance.getSelectItemName();
+        itemIcon.spriteName = string.Format("item_{0}", GameManager.Instance.selectItem);
         itemIcon.MakePixelPerfect();
     }
 }

@@ -22,7 +22,7 @@ public class dSelectItem : MonoBehaviour {
     {
         for (int i = 0; i <= 5; i++)
         {
-            if (SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[i] == 0)
+            if (GameManager.Instance.consumeItems[i] == 0)
             {
                 itemBtns[i].isEnabled = false;
                 itemLabels[i].text = "所持数 0个";
@@ -30,7 +30,7 @@ public class dSelectItem : MonoBehaviour {
             else
             {
                 itemBtns[i].isEnabled = true;
-                itemLabels[i].text = string.Format("所持数 {0}个", SingletonMonoBehaviourFast<GameManager>.Instance.consumeItems[i]);
+                itemLabels[i].text = string.Format("所持数 {0}个", GameManager.Instance.consumeItems[i]);
             }
         }
     }
@@ -40,42 +40,42 @@ public class dSelectItem : MonoBehaviour {
         int item = int.Parse(num);
         if (item == 5)
         {
-            if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaStage() == 2)
+            if (GameManager.Instance.getSelectCharaStage() == 2)
             {
 				select.SetActive(false);
 				failed.SetActive(true);
 				failedLabel.text = "已经是最终形态了\n不能使用！        ";
-				SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
+				GameManager.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
                 return;
             }
             else {
-                if (SingletonMonoBehaviourFast<GameManager>.Instance.tempID == 10 && SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaStage() == 1)
+                if (GameManager.Instance.tempID == 10 && GameManager.Instance.getSelectCharaStage() == 1)
                 {
 					select.SetActive(false);
 					failed.SetActive(true);
                     failedLabel.text = "已经是最终形态了\n不能使用！        ";
-					SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
+					GameManager.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
                     return;
                 }
 
-                if (!SingletonMonoBehaviourFast<GameManager>.Instance.getNowStageCharaConfirm() || SingletonMonoBehaviourFast<GameManager>.Instance.getSelectCharaLPPercent() < 1.0f)
+                if (!GameManager.Instance.getNowStageCharaConfirm() || GameManager.Instance.getSelectCharaLPPercent() < 1.0f)
                 {
 					select.SetActive(false);
 					failed.SetActive(true);
                     failedLabel.text = "好感度没有达到100%\n不能使用！       ";
-					SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
+					GameManager.Instance.dialogManager.closeBtn.gameObject.SetActive(false);
                     return;
                 }
             }
         }
 
-        SingletonMonoBehaviourFast<GameManager>.Instance.selectItem = item;
-        SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.ShowGiftItem();
+        GameManager.Instance.selectItem = item;
+        GameManager.Instance.dialogManager.ShowGiftItem();
     }
     public void OnBack()
     {
         select.SetActive(true);
         failed.SetActive(false);
-		SingletonMonoBehaviourFast<GameManager>.Instance.dialogManager.closeBtn.gameObject.SetActive(true);
+		GameManager.Instance.dialogManager.closeBtn.gameObject.SetActive(true);
     }
 }

@@ -22,7 +22,7 @@ public class dUnityAds : MonoBehaviour {
 		label.text = count.ToString();
 
 
-		if( SingletonMonoBehaviourFast<GameManager>.Instance.myScreen == GameManager.MyScreen.home )
+		if( GameManager.Instance.myScreen == GameManager.MyScreen.home )
 		{
 			titleLabel.text = "观看动画\n可免费得到30BP！   ";
 		}
@@ -61,7 +61,7 @@ public class dUnityAds : MonoBehaviour {
 
 		if( showFlag )
 		{
-			SingletonMonoBehaviourFast<GameManager>.Instance.ShowUnityAds();
+			GameManager.Instance.ShowUnityAds();
 
 			OnClose();
 		}
@@ -70,6 +70,6 @@ public class dUnityAds : MonoBehaviour {
 	public void OnClose()
 	{
         showFlag = false;
-		SingletonMonoBehaviourFast<GameManager>.Instance.HideUnityAdsDialog();
+		GameManager.Instance.HideUnityAdsDialog();
 	}
 }

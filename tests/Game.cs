@@ -24,7 +24,7 @@ public abstract class Game : IDisposable
 		Directory.Delete(save, true);
 	}
 
-	protected GameManager gm { get { return SingletonMonoBehaviourFast<GameManager>.Instance; } }
+	protected GameManager gm { get { return GameManager.Instance; } }
 
 	protected void Launch(int scene = 0)
 	{
