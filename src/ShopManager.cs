@@ -36,7 +36,7 @@ public class ShopManager : ScreenManager
 	private void Start()
 	{
 		this.pageMax = this.grid.transform.childCount - 1;
-		this.grid.onFinished = new SpringPanel.OnFinished(this.OnScrollFinished);
+		this.grid.onFinished = this.OnScrollFinished;
 		for (int i = 0; i <= 5; i++)
 		{
 			this.valueLabels[i].text = string.Format("价格 {0}BP", GameManager.Instance.getItemValue(i));

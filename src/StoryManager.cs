@@ -119,7 +119,7 @@ public class StoryManager : ScreenManager
 	private void Start()
 	{
 		this.pageMax = this.grid.transform.childCount - 1;
-		this.grid.onFinished = new SpringPanel.OnFinished(this.OnScrollFinished);
+		this.grid.onFinished = this.OnScrollFinished;
 	}
 
 	private void OnEnable()
@@ -284,44 +284,44 @@ public class StoryManager : ScreenManager
 		{
 			return;
 		}
-		int num2 = GameManager.Instance.createIdArray[this.tempPage];
-		int num3 = 0;
-		if (num2 != 10)
+		int charaID = GameManager.Instance.createIdArray[this.tempPage];
+		int storyNum = 0;
+		if (charaID != 10)
 		{
-			if (num2 < 0)
+			if (charaID < 0)
 			{
 				return;
 			}
 			switch (stage)
 			{
 				case 0:
-					num3 = num;
+					storyNum = num;
 					break;
 				case 1:
-					num3 = num + 2;
+					storyNum = num + 2;
 					break;
 				case 2:
-					num3 = num + 5;
+					storyNum = num + 5;
 					break;
 			}
 		}
 		else
 		{
-			num3 = num;
+			storyNum = num;
 		}
-		Debug.Log("cId    : " + num2);
-		Debug.Log("number : " + num3);
-		if (num3 <= GameManager.Instance.anLockStoryArray[num2])
+		Debug.Log("cId    : " + charaID);
+		Debug.Log("number : " + storyNum);
+		if (storyNum <= GameManager.Instance.anLockStoryArray[charaID])
 		{
-			this.RSFlag = GameManager.Instance.RSArrays[num2][num3];
-			GameManager.Instance.OnShowStoryCharacter(num2, stage);
+			this.RSFlag = GameManager.Instance.RSArrays[charaID][storyNum];
+			GameManager.Instance.OnShowStoryCharacter(charaID, stage);
 			this.selectStage = stage + 1;
-			this.selectTalk = num3;
+			this.selectTalk = storyNum;
 			this.select.SetActive(false);
 			this.TalkInit();
 			GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
 			GoogleAnalytics.Client.SetEventCategory("故事阅读数   ");
-			GoogleAnalytics.Client.SetEventAction(string.Format("character{0}_{1}", num2, num3));
+			GoogleAnalytics.Client.SetEventAction(string.Format("character{0}_{1}", charaID, storyNum));
 			GoogleAnalytics.Client.Send();
 		}
 	}
@@ -421,7 +421,7 @@ public class StoryManager : ScreenManager
 				int character = this.talkDataList[this.talkNum].Character;
 				string text = string.Format(this.talkDataList[this.talkNum].Text, GameManager.Instance.charaName);
 				this.talkFlag = true;
-				this.talkSpeed = (float)text.Length * 0.065f;
+				this.talkSpeed = text.Length * 0.065f;
 				this.arrow.alpha = 0f;
 				switch (character)
 				{
@@ -452,7 +452,7 @@ public class StoryManager : ScreenManager
 				DOTween.To(() => string.Empty, delegate(string x)
 				{
 					this.talkLabel.text = x;
-				}, text, this.talkSpeed).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.TalkComp)).SetId("Talks");
+				}, text, this.talkSpeed).SetEase(Ease.Linear).OnComplete(this.TalkComp).SetId("Talks");
 			}
 			else
 			{
@@ -543,7 +543,7 @@ public class StoryManager : ScreenManager
 		DOTween.To(() => this.bwWall.alpha, delegate(float alpha)
 		{
 			this.bwWall.alpha = alpha;
-		}, 1f, 1f).SetLoops(2, LoopType.Yoyo).OnComplete(new TweenCallback(this.BWComp));
+		}, 1f, 1f).SetLoops(2, LoopType.Yoyo).OnComplete(this.BWComp);
 	}
 
 	private void BWComp()
@@ -563,10 +563,9 @@ public class StoryManager : ScreenManager
 
 	private void OnLoadStory(int chara, int stage, int num)
 	{
-		string str = num.ToString();
 		Debug.Log("chara : " + chara);
-		Debug.Log(str);
-		TextAsset textAsset = Object.Instantiate(Resources.Load(string.Format("Story/{0}/{1}", chara, str))) as TextAsset;
+		Debug.Log(num);
+		TextAsset textAsset = Object.Instantiate(Resources.Load(string.Format("Story/{0}/{1}", chara, num))) as TextAsset;
 		string json = textAsset.text;
 		Object.Destroy(textAsset);
 		this.talkDataList = new List<talkData>();
