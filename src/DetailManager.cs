@@ -407,7 +407,7 @@ public class DetailManager : ScreenManager
         charaBalloon.alpha = 0.01f;
         charaBalloon.gameObject.SetActive(true);
         balloonLabel.text = string.Empty;
-        string ReName = string.Format(foods[tempID].text[num], GameManager.Instance.charaName);
+        string giftText = string.Format(foods[tempID].text[num], GameManager.Instance.charaName);
         DOTween.To(() => charaBalloon.alpha, delegate(float p)
         {
             charaBalloon.alpha = p;
@@ -418,7 +418,7 @@ public class DetailManager : ScreenManager
             DOTween.To(() => string.Empty, delegate(string txt)
             {
                 balloonLabel.text = txt;
-            }, ReName, 0.8f).SetEase(Ease.Linear).OnComplete(delegate
+            }, giftText, 0.8f).SetEase(Ease.Linear).OnComplete(delegate
             {
                 notTapFlag = false;
                 switch (like)
@@ -534,9 +534,9 @@ public class DetailManager : ScreenManager
         {
             return;
         }
-        if (UnityEngine.Input.GetMouseButton(0))
+        if (Input.GetMouseButton(0))
         {
-            finger.position = mainCamera.ScreenToWorldPoint(UnityEngine.Input.mousePosition);
+            finger.position = mainCamera.ScreenToWorldPoint(Input.mousePosition);
             float deltaTime = Time.deltaTime;
             strokeTime += deltaTime;
             float lpPoint = GameManager.Instance.useStroke(deltaTime);
@@ -604,11 +604,11 @@ public class DetailManager : ScreenManager
                 break;
             case 1:
                 {
-                    int num2 = UnityEngine.Random.Range(0, talks[tempID].talkStage2.Length);
-                    balloonText = string.Format(talks[tempID].talkStage2[num2], GameManager.Instance.charaName);
-                    faceNum = talks[tempID].face2[num2];
-                    bodyNum = talks[tempID].body2[num2];
-                    voiceNum = talks[tempID].voice2[num2];
+                    int num = UnityEngine.Random.Range(0, talks[tempID].talkStage2.Length);
+                    balloonText = string.Format(talks[tempID].talkStage2[num], GameManager.Instance.charaName);
+                    faceNum = talks[tempID].face2[num];
+                    bodyNum = talks[tempID].body2[num];
+                    voiceNum = talks[tempID].voice2[num];
                     break;
                 }
             case 2:

@@ -128,14 +128,14 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 
 	/*************PtColorSCREEN************/
 	[SerializeField] public enum MyPt{blue, red, none}
-	[SerializeField] UnityEngine.GameObject newSP;
+	[SerializeField] GameObject newSP;
 	[SerializeField] UIButton tempBtn;
 	[SerializeField] MyPt myPt;
 	[SerializeField] SpriteRenderer ptSPR_L;
 	[SerializeField] SpriteRenderer ptSPR_R;
 	[SerializeField] Sprite[] ptSP;
 	/*************TouchEffect************/
-	[SerializeField] UnityEngine.Sprite[] eveSP;
+	[SerializeField] Sprite[] eveSP;
 	[SerializeField] public Pool hartEffectPool;
 	/*************HomeScreen************/
 	
@@ -680,8 +680,8 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 			myPt = pt;
 			if (myPt == MyPt.none)
 			{
-				ptSPR_L.sprite = ptSP[2];
-				ptSPR_R.sprite = ptSP[2];
+				ptSPR_L.sprite = ptSP[(int)MyPt.none];
+				ptSPR_R.sprite = ptSP[(int)MyPt.none];
 			}
 			else
 			{
@@ -1014,9 +1014,8 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		}
 		else
 		{
-			int likeNum = 0;
+			int likeNum = foodLikes[tempID].likes[selectItem];
 			float likeTime = 0f;
-				likeNum = foodLikes[tempID].likes[selectItem];
 			
 			switch(likeNum)
 			{
@@ -1347,7 +1346,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		}
 		yield return new WaitForEndOfFrame();
 		tempStage++;
-		if ((tempStage > getSelectCharaStage()))
+		if (tempStage > getSelectCharaStage())
 		{
 			tempStage = 0;
 		}
@@ -1779,7 +1778,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		}
 		GoogleAnalytics.Client.CreateHit(GoogleAnalyticsHitType.EVENT);
 		GoogleAnalytics.Client.SetEventCategory("名字");
-		GoogleAnalytics.Client.SetEventLabel(charaName.ToString());
+		GoogleAnalytics.Client.SetEventLabel(charaName);
 		GoogleAnalytics.Client.Send();
 	}
 		
@@ -1929,7 +1928,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 					addCurrencyFree(60);
 					shopManager.UnityAds(false);
 					adsTime = 1200;
-    				PlayerPrefs.SetInt("PlayerPrefsAdsTime", 1200);
+    				PlayerPrefs.SetInt("PlayerPrefsAdsTime", adsTime);
 					PlayerPrefs.Save();
 				}
 				else
@@ -2024,8 +2023,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		string filePath = Application.persistentDataPath + fileName;
 		if (!File.Exists(filePath))
 		{
-			WWW www = null;
-			www = new WWW(Application.streamingAssetsPath + fileName);
+			WWW www = new WWW(Application.streamingAssetsPath + fileName);
 		    yield return www;
          	File.WriteAllBytes(filePath, www.bytes);
 		}
