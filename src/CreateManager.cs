@@ -133,43 +133,41 @@ public class CreateManager : ScreenManager {
 
 			third[5].gameObject.SetActive(true);
 
-			int max = 0;
-			int rand = 0;
-
-			rand = UnityEngine.Random.Range(0, 4) + 1;
+			int index = 0;
+			int rand = UnityEngine.Random.Range(0, 4) + 1;
 			foreach (Word item in first)
 			{
-				if (max < 5) {
-					item.changeState (max, compWords [max], compVecs [(int)(Mathf.Repeat(max+rand, 5))]);
+				if (index < 5) {
+					item.changeState (index, compWords [index], compVecs [(int)(Mathf.Repeat(index+rand, 5))]);
 				} else {
 					item.gameObject.SetActive (false);
 				}
-				max++;
+				index++;
 			}
 
-			max = 0;
+			index = 0;
 			rand = UnityEngine.Random.Range(0, 4) + 2;
 			foreach (Word item in second)
 			{
-				if (max < 5) {
-					item.changeState (max, compWords [max+5], compVecs [(int)(Mathf.Repeat(max+rand, 5))]);
+				if (index < 5) {
+					item.changeState (index, compWords [index+5], compVecs [(int)(Mathf.Repeat(index+rand, 5))]);
 				} else {
 					item.gameObject.SetActive (false);
 				}
-				max++;
+				index++;
 			}
 
-			max = 0;
+			index = 0;
 			rand = UnityEngine.Random.Range(0, 4) + 3;
 			foreach (Word item in third)
 			{
-				if (max < 5) {
-					item.changeState (max, compWords [max+10], compVecs [(int)(Mathf.Repeat(max+rand, 5))]);
+				if (index < 5) {
+					item.changeState (index, compWords [index+10], compVecs [(int)(Mathf.Repeat(index+rand, 5))]);
 				}
 				else {
 					item.gameObject.SetActive (false);
 				}
-				max++;
+				index++;
 			}
         }
 	}

@@ -33,13 +33,13 @@ public class DialogManager : MonoBehaviour {
 	}
 	public void ShowNameForm(){
 		if(GameManager.Instance.myScreen==GameManager.MyScreen.setting){
-			GameManager.Instance.scManagers[6].gameObject.SetActive(false);
+			GameManager.Instance.scManagers[(int)GameManager.MyScreen.setting].gameObject.SetActive(false);
 		}
 		nameForm.SetActive(true);
 	}
 	public void HideNameForm(){
 		if(GameManager.Instance.myScreen==GameManager.MyScreen.setting){
-			GameManager.Instance.scManagers[6].gameObject.SetActive(true);
+			GameManager.Instance.scManagers[(int)GameManager.MyScreen.setting].gameObject.SetActive(true);
 		}
 		nameForm.SetActive(false);
 	}

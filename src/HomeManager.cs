@@ -136,9 +136,9 @@ public class HomeManager : ScreenManager {
 
 		public void OnShowMovieBP(){
 				if (!movieBP.activeSelf) {
-						float lY = UnityEngine.Random.Range (-380f, 380f);
-						float lX = UnityEngine.Random.Range (-20f, 180f);
-						movieBP.transform.localPositionXY(	-positionX [roomNum]+lY, lX);
+						float lX = UnityEngine.Random.Range (-380f, 380f);
+						float lY = UnityEngine.Random.Range (-20f, 180f);
+						movieBP.transform.localPositionXY(	-positionX [roomNum]+lX, lY);
 						movieBP.SetActive (true);
 
 

@@ -27,21 +27,17 @@ public class StoryButtons : MonoBehaviour {
 		// twice.
 		if(charaID != -1) {
 			// 新アイコン処理.
-			int newNum = 0;
 			// The sprite suffix depends on the story index: 0-1 gives 1, 2-4 gives 2, and 5 or
 			// more gives 3. For example, charaID 3 with storyNum 4 gives "thumbnail_c3_2". ID 10
 			// always uses one fixed sprite.
 			if(charaID != 10) {
 				if(storyNum < 2) {
-					newNum = 0;
 					icons[storyNum].spriteName = string.Format("thumbnail_c{0}_{1}",charaID,1);
 				}
 				else if (storyNum < 5) {
-					newNum = 1;
 					icons[storyNum].spriteName = string.Format("thumbnail_c{0}_{1}",charaID,2);
 				}
 				else {
-					newNum = 2;
 					icons[storyNum].spriteName = string.Format("thumbnail_c{0}_{1}",charaID,3);
 				}
 			}

@@ -579,7 +579,7 @@ public class TutorialManager : MonoBehaviour
 	//ローカルからOP等を取得
 	void OnLoadTutorial()
 	{
-		var textAsset = Instantiate(Resources.Load(string.Format("Story/tutorial"))) as TextAsset;
+		var textAsset = Instantiate(Resources.Load("Story/tutorial")) as TextAsset;
 		string jsonText = textAsset.text;
 
 		tDataList = new List<tutoData>();
