@@ -1,6 +1,6 @@
 // The scenes the engine's scene files held: scene 0, the game; scene 1, the game and the motion-test
 // panels. They create the objects with the scripts' classes and set what the scene set.
-// Art and sounds are blank placeholders; texts and numbers are placeholders that let every job run.
+// Art and sounds are blank placeholders; texts and numbers are placeholders that let every screen run.
 using System.Linq;
 using UnityEngine;
 using static Build;
